@@ -56,9 +56,6 @@ public class CareerMenuListener : MonoBehaviour {
 		// bar value of about 0.33.
 		wcLeaguaeProgress.value = leaguaeMatchProgressValue / 9f;
 
-		//setting label 
-		totalKOteamsLabel.text = ""+(GameConstants.leaguaeMatchNumber - 1)+"/9";
-
 				/////////// Progress bar displaying logic
 		if(GameConstants.isKO_Unlocked()==1)
 		{

@@ -321,8 +321,8 @@ public class ControllerScript : MonoBehaviour {
 		else
 		{
 			// Other modes treat team numbers as 1-based: 1 maps to the first name and 12 to the
-			// last; 0 gives index -1 and does not map to a name.
-			teamName = clubTeamName[(TeamNumber%12)-1];
+			// last; 0, which map level 12 passes as 12 % 12, maps to the last name as well.
+			teamName = clubTeamName[(TeamNumber+11)%12];
 		}
 
 		return teamName;	

@@ -104,9 +104,9 @@ public class MoreGamesSlidingMenuManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Unity calls OnDestroy with a capital O, so this method is never invoked by the engine.
+    /// Leaving with the menu open shows the match joystick again.
     /// </summary>
-    void onDestroy()
+    void OnDestroy()
     {
         if (Application.loadedLevelName.Equals("Football_Match"))
         {

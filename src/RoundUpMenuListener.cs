@@ -144,7 +144,7 @@ public class RoundUpMenuListener : MonoBehaviour {
 			// This logs GameModeManager.mode while the branches below test GameConstants.mode.
 			Debug.Log("game mode is "+ GameModeManager.mode);
 			// Modes not listed here open no end menu, yet this menu is still destroyed.
-			if (GameConstants.mode == GameConstants.GameMode.QUICK || 
+			if (GameConstants.mode == GameConstants.GameMode.QUICK_MATCH || 
 				GameConstants.mode == GameConstants.GameMode.MAP ||
 				GameConstants.mode == GameConstants.GameMode.DAILY_CHALLENGE) 
 				{

@@ -19,6 +19,7 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		menuTitleLabel.text = GameModeManager.tournamentMatchTitle(GameModeManager.tournamentMatchNumber);
+		isPlayerWonMatch = GameConstants.winner == GameConstants.Winner.PLAYER;
 		Debug.Log(GameModeManager.tournamentMatchNumber + " " + GameModeManager.tournamentTotalMatches);
 		// The next-match button is removed after the last match or after a loss.
 		if(GameModeManager.tournamentMatchNumber == GameModeManager.tournamentTotalMatches -1 || !isPlayerWonMatch){
