@@ -1,6 +1,8 @@
-// The host's part (what Unity's scene and prefab files hold): builds MainMenuScene, MapScene and every
-// menu and dialog prefab the menus load by Resources path, from code, and registers them with the engine
-// stand-in. The tests reuse these builders (Make, Part, Button, Prefab, the scene builders).
+// The host's part (what Unity's scene and prefab files hold): builds MainMenuScene, MapScene and the
+// menu and dialog prefabs the menus load by Resources path, from code, and registers them with the
+// engine stand-in. Prefabs whose script is not in the project (wcGroupStage, LeaguaeLevelsMenu,
+// MapSelectionMenu, RateUsDialog, PauseMenu) stay the stand-in's blank placeholders. The tests reuse
+// these builders (Make, Part, Fill, Child, Label, Button, Prefab, the scene builders).
 using System;
 using System.Reflection;
 using UnityEngine;

@@ -22,8 +22,8 @@ public class Camera_Script : MonoBehaviour {
 	public Vector3 normalOffset = new Vector3 (15f, 4f, 0f);
 	public Vector3 breakTimeOffset = new Vector3 (35f, 14f, 0f);
 	// Offsets of FIRST, FAR and NEAR.
-	public Vector3[] cameraOffsets = { new Vector3 (15f, 4f, 0f), new Vector3 (24f, 9f, 0f), new Vector3 (9f, 2.5f, 0f) };
-	public float followSpeed = 4f;
+	Vector3[] cameraOffsets = { new Vector3 (15f, 4f, 0f), new Vector3 (24f, 9f, 0f), new Vector3 (9f, 2.5f, 0f) };
+	float followSpeed = 4f;
 
 	Transform ball;
 	Vector3 offset;

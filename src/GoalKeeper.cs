@@ -32,8 +32,8 @@ public class GoalKeeper : MonoBehaviour {
 	public AnimatorStateInfo animationState;
 	public string currentAnimation = "idle";
 
-	public float speed = 3f;
-	public float diveSpeed = 6f;
+	float speed = 3f;
+	float diveSpeed = 6f;
 
 	GoalKeeper_State state = GoalKeeper_State.RESTING;
 	Ball ball;
@@ -205,7 +205,8 @@ public class GoalKeeper : MonoBehaviour {
 	/// </summary>
 	void OnCollisionEnter (Collision coll) {
 		if (coll.collider.tag != "Ball" || coreGame.GetState () != CoreGame.InGameState.PLAYING || coreGame.isGoalScored ||
-			state == GoalKeeper_State.GOAL_KICK || state == GoalKeeper_State.HOLDING_BALL || state == GoalKeeper_State.THROWING) {
+			state == GoalKeeper_State.GOAL_KICK || state == GoalKeeper_State.HOLDING_BALL || state == GoalKeeper_State.THROWING ||
+			(ball.owner != null && ball.owner.tag == MateTag ())) {
 			return;
 		}
 		float ballSpeed = ball.BallRigidbody.velocity.magnitude;

@@ -28,8 +28,9 @@ namespace UnityEngine
 		public static string PlayerPrefsFile = Path.Combine(AppContext.BaseDirectory, "playerprefs.txt");
 		public static List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested;
-		// Debug.Log* go to the console only when set. Exceptions thrown by game code are caught, as Unity
-		// does, and written once each to standard error.
+		// Exceptions thrown by game code are caught, as Unity does, kept here and written once each to
+		// standard error. Debug.Log* go to the console only when Verbose is set.
+		public static List<Exception> Errors = new List<Exception>();
 		public static bool Verbose;
 	}
 
@@ -109,6 +110,7 @@ namespace UnityEngine
 		{
 			if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
 			string s = e.ToString();
+			EngineHost.Errors.Add(e);
 			if (reported.Add(s)) Console.Error.WriteLine("Exception in game code: " + s);
 		}
 
@@ -305,7 +307,6 @@ namespace UnityEngine
 		}
 
 		// ---- frame ----
-		internal static System.Diagnostics.Stopwatch[] sw = { new System.Diagnostics.Stopwatch(), new System.Diagnostics.Stopwatch(), new System.Diagnostics.Stopwatch(), new System.Diagnostics.Stopwatch(), new System.Diagnostics.Stopwatch(), new System.Diagnostics.Stopwatch(), new System.Diagnostics.Stopwatch() };
 		internal static void Frame(float dt)
 		{
 			inFrame = true;
@@ -314,24 +315,24 @@ namespace UnityEngine
 			RunStarts();
 			while (Time.fixedNow + Time.fixedDeltaTime <= Time.now + 1e-9)
 			{
+				RunStarts();
 				Time.fixedNow += Time.fixedDeltaTime;
 				Time.inFixed = true;
-				RunStarts();
-				sw[0].Start(); Each(fixedUpdaters, 1); sw[0].Stop();
-				sw[1].Start(); Physics.Step(Time.fixedDeltaTime); sw[1].Stop();
+				Each(fixedUpdaters, 1);
+				Physics.Step(Time.fixedDeltaTime);
 				Time.inFixed = false;
 			}
-			sw[2].Start(); Each(updaters, 0); sw[2].Stop();
-			sw[3].Start(); RunInvokes();
-			StepCoroutines(0); sw[3].Stop(); sw[4].Start();
+			Each(updaters, 0);
+			RunInvokes();
+			StepCoroutines(0);
 			for (int i = 0, n = ticked.Count; i < n; i++)
 			{
 				var c = ticked[i];
 				if (c.destroyed || !c.go.activeInHierarchy || (c is Behaviour b && !b.enabledField)) continue;
 				try { ((IFrameTicked)c).Tick(Time.deltaTime); } catch (Exception e) { Report(e); }
 			}
-			sw[4].Stop(); sw[5].Start(); Each(lateUpdaters, 2);
-			Each(guiUpdaters, 3); sw[5].Stop();
+			Each(lateUpdaters, 2);
+			Each(guiUpdaters, 3);
 			inEndOfFrame = true;
 			StepCoroutines(1);
 			inEndOfFrame = false;
@@ -409,7 +410,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			foreach (var go in objects.ToArray()) if (go.transform.parentField == null) DestroyNow(go);
-			foreach (var a in assets.Values) if (a is GameObject g) DestroyNow(g);
+			foreach (var a in new List<Object>(assets.Values)) if (a is GameObject g) DestroyNow(g);
 			assets.Clear();
 			objects.Clear(); components.Clear(); tags.Clear(); ticked.Clear(); colliders.Clear(); bodies.Clear();
 			updaters.Clear(); fixedUpdaters.Clear(); lateUpdaters.Clear(); guiUpdaters.Clear(); pendingStart.Clear();

@@ -278,8 +278,19 @@ namespace UnityEngine
 				n = (ba.center - bb.center).normalized;
 				if (n == Vector3.zero) n = Vector3.up;
 			}
-			Send(a, kind, new Collision { collider = b, rigidbody = b.attachedRigidbody, contacts = new[] { new ContactPoint { point = point, normal = n } } });
-			if (Live(b)) Send(b, kind, new Collision { collider = a, rigidbody = a.attachedRigidbody, contacts = new[] { new ContactPoint { point = point, normal = -n } } });
+			if (Wants(a, kind)) Send(a, kind, new Collision { collider = b, rigidbody = b.attachedRigidbody, contacts = new[] { new ContactPoint { point = point, normal = n } } });
+			if (Live(b) && Wants(b, kind)) Send(b, kind, new Collision { collider = a, rigidbody = a.attachedRigidbody, contacts = new[] { new ContactPoint { point = point, normal = -n } } });
+		}
+
+		static bool Wants(Collider c, int kind)
+		{
+			var rb = c.attachedRigidbody;
+			return Has(c.go, kind) || (rb != null && Has(rb.go, kind));
+		}
+		static bool Has(GameObject go, int kind)
+		{
+			foreach (var x in go.comps) if (x is MonoBehaviour mb && mb.cb != null && mb.cb.phys[kind] != null) return true;
+			return false;
 		}
 
 		// To the MonoBehaviours on the collider's object and, when it differs, on its rigidbody's object.
@@ -297,8 +308,8 @@ namespace UnityEngine
 			var comps = go.comps;
 			for (int i = 0; i < comps.Count; i++)
 			{
-				if (!(comps[i] is MonoBehaviour mb) || mb.destroyed) continue;
-				var m = Engine.CallbacksOf(mb.GetType()).phys[kind];
+				if (!(comps[i] is MonoBehaviour mb) || mb.destroyed || mb.cb == null) continue;
+				var m = mb.cb.phys[kind];
 				if (m != null) Engine.Call(m, mb, arg);
 			}
 		}

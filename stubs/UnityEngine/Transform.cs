@@ -18,7 +18,7 @@ namespace UnityEngine
 		public Transform parent { get { return parentField; } set { SetParent(value, true); } }
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
-			if (p == parentField) return;
+			if (ReferenceEquals(p, parentField)) return;
 			Vector3 pos = position, scl = lossyScale;
 			Quaternion rot = rotation;
 			SetParentRaw(p);
