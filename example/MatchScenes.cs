@@ -51,6 +51,8 @@ public static class MatchScenes
 	{
 		Forget();
 		MenuScenes.SoundManager();
+		// The ads object the HUD, the round-up menu and the goal HUD's banner look for.
+		MenuScenes.Make<AdController>("UI", "UI");
 		Transform center = At(null, "Center", Vector3.zero).transform;
 		Ball ball = MakeBall(new Vector3(1.8f, 0.15f, 0f));
 		Transform gate = At(null, "GroundEntryGate", new Vector3(40f, 0f, 0f)).transform;
@@ -90,6 +92,8 @@ public static class MatchScenes
 		goalLabel.tag = "GoalLabel";
 		goalLabel.transform.localScale = Vector3.zero;
 		Listener(hud.transform, ball);
+		// NGUI draws the HUD apart from the pitch; its button colliders stay clear of play.
+		hud.transform.position = new Vector3(0f, -1000f, 0f);
 
 		// Each end: goal trigger, penalty area, goal-line trigger with its corner spots, goal-kick spot.
 		GameObject[] goals = new GameObject[2], areas = new GameObject[2], corners = new GameObject[2], kicks = new GameObject[2];
@@ -184,6 +188,7 @@ public static class MatchScenes
 		Listener(hud.transform, ball);
 		PlayerTrainingManager steps = At(hud.transform, "TrainingSteps", Vector3.zero).AddComponent<PlayerTrainingManager>();
 		MenuScenes.Fill(steps);
+		hud.transform.position = new Vector3(0f, -1000f, 0f);
 	}
 
 	// ---- the user ----

@@ -78,9 +78,17 @@ public static class MenuScenes
 		return go.AddComponent<Camera>();
 	}
 
+	// The sound object: its own source for effects, and a clip in each music source (menu and match
+	// music loop).
 	public static SoundEffectManager SoundManager()
 	{
-		return Make<SoundEffectManager>("SoundEffectManager", null, s => s.gameObject.AddComponent<AudioSource>());
+		return Make<SoundEffectManager>("SoundEffectManager", null, s =>
+		{
+			s.gameObject.AddComponent<AudioSource>();
+			foreach (AudioSource a in new[] { s.menuSound, s.roundUpSound, s.matchBgSound, s.goalCelebrationSound, s.finalTimeSound })
+				a.clip = new AudioClip();
+			s.menuSound.loop = s.matchBgSound.loop = true;
+		});
 	}
 
 	// Registers a prefab at a Resources path: a root named after the path's last part holding T.

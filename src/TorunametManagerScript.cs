@@ -58,7 +58,7 @@ public class TorunametManagerScript : MonoBehaviour {
 		int index = Random.Range(0,9);
 		string randomTeam = tournamentArray[index];
 		// Already drawn teams and the player's team are skipped by drawing again.
-		if(!arrayOfTeams.Contains(randomTeam) && !randomTeam.Equals(ControllerScript.team1)){
+		if(!arrayOfTeams.Contains(randomTeam) && !randomTeam.Equals(ControllerScript.team1Name)){
 			arrayOfTeams.Add(randomTeam);
 			ControllerScript.team2 = index;
 			Debug.Log(ControllerScript.team1 + " VS " + ControllerScript.team2);	

@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
 		EngineHost.Errors.Clear();
 		RestoreStatics();
 		Advertisement.Shown.Clear();
+		Advertisement.Banner.Hide();
 		Localization.language = "English";
 		UnityEngine.Random.InitState(7);
 		Time.timeScale = 1;

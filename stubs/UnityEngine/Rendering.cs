@@ -93,6 +93,13 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Bounds bounds { get; internal set; }
+
+		// A sprite of the rect's size in world units (pixels / pixelsPerUnit), centred on its pivot (0..1).
+		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
+		{
+			Vector3 size = new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f);
+			return new Sprite { bounds = new Bounds(new Vector3((0.5f - pivot.x) * size.x, (0.5f - pivot.y) * size.y, 0f), size) };
+		}
 	}
 
 	public class SpriteRenderer : Renderer
@@ -134,10 +141,12 @@ namespace UnityEngine
 		}
 	}
 
-	// Immediate-mode GUI: nothing is drawn and no button is ever pressed.
+	// Immediate-mode GUI: nothing is drawn and no button is ever pressed; the host can read the text of
+	// the last label drawn.
 	public static class GUI
 	{
-		public static void Label(Rect position, string text) { }
+		public static string lastLabel;
+		public static void Label(Rect position, string text) { lastLabel = text; }
 		public static void DrawTexture(Rect position, Texture image) { }
 		public static bool Button(Rect position, string text) { return false; }
 	}
