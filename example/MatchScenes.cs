@@ -14,7 +14,8 @@ public static class MatchScenes
 	// 1 middler, 2 attacker). The first two kick off.
 	static readonly float[,] Formation = { { 0, 8, 2 }, { -14, 8, 2 }, { 14, 8, 2 }, { -21, 20, 1 }, { -7, 20, 1 }, { 7, 20, 1 }, { 21, 20, 1 }, { -15, 35, 0 }, { 0, 35, 0 }, { 15, 35, 0 } };
 	static readonly float[,] KickOff = { { 0, 3, 2 }, { -12, 3, 2 }, { 12, 3, 2 }, { -20, 14, 1 }, { -7, 14, 1 }, { 7, 14, 1 }, { 20, 14, 1 }, { -14, 30, 0 }, { 0, 30, 0 }, { 14, 30, 0 } };
-	// Every clip Player and CoreGame play, with its length in seconds (looping ones marked).
+	// Every clip Player and CoreGame play: looping ones (1.5 s) and one-shot ones with their lengths in
+	// seconds; the keeper's Animator states with theirs.
 	static readonly string[] Clips = { "rest1", "rest2", "rest3", "rest4", "rest5", "running", "sprint_running", "walking" };
 	static readonly string[] OnceClips = { "pass", "shoot", "PowerShoot", "throw", "tackle", "jump_backwards", "celeb_1", "celeb_2", "celeb_3", "celeb_4" };
 	static readonly float[] OnceLengths = { 1f, 1.5f, 1f, 1.2f, 1f, 0.8f, 3f, 3f, 3f, 3f };
@@ -312,7 +313,7 @@ public static class MatchScenes
 		capsule.radius = 0.35f;
 		go.AddComponent<Rigidbody>().isKinematic = true;
 		go.AddComponent<AudioSource>();
-		Transform node = At(go.transform, "nodeBall", go.transform.TransformPoint(new Vector3(0f, 0.15f, 0.6f))).transform;
+		Transform node = At(go.transform, "nodeBall", go.transform.TransformPoint(new Vector3(0f, 0.15f, 0.75f))).transform;
 		Transform hips = At(go.transform, "Bip001", go.transform.TransformPoint(new Vector3(0f, 1f, 0f))).transform;
 		At(hips, "Bip001 L Foot", go.transform.TransformPoint(new Vector3(-0.15f, 0.1f, 0.1f)));
 		At(hips, "Bip001 R Hand", go.transform.TransformPoint(new Vector3(0.35f, 1.9f, 0.1f)));

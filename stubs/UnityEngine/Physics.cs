@@ -228,6 +228,8 @@ namespace UnityEngine
 					if (a.go == b.go) continue;
 					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if (ra != null && ReferenceEquals(ra, rb)) continue;
+					// Unity's rule: triggers need a rigidbody on one side, collisions a non-kinematic one.
+					if (a.isTrigger || b.isTrigger ? ra == null && rb == null : (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
 					long key = Key(a, b);
 					current[key] = new KeyValuePair<Collider, Collider>(a, b);
 					bool stay = contacts.ContainsKey(key);
