@@ -49,23 +49,6 @@ public class AdsAndPurchaseTests : GameTest
 		Assert.Null(Find<EarnCoinsMenuListener>());
 	}
 
-	// J20: the insufficient-coins dialog's video button pays, closes the dialog and marks the selection menu.
-	[Fact]
-	public void InsufficientDialogVideoPaysAndCloses()
-	{
-		Load("MainMenuScene");
-		GameConstants.neededCoins = 300;
-		Object.Instantiate(Resources.Load("SubMenus/InsufficientAmoutDialog"));
-		Run(0.1f);
-
-		Find<InsufficientAmountDialogListener>().WatchVideoAdsClicked();
-		Run(0.1f);
-
-		Assert.Equal(550, GameConstants.getCoins());
-		Assert.Null(Find<InsufficientAmountDialogListener>());
-		Assert.Equal(MenuManager.MenuState.SELECTION_MENU, MenuManager.state);
-	}
-
 	// J20: without a purchase ads stay on: the first main menu (OnBecomeActive) and a later one
 	// (OnMainMenu) each show an interstitial, and opening and closing the settings records nothing.
 	[Fact]

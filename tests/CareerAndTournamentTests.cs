@@ -162,7 +162,7 @@ public class CareerAndTournamentTests : GameTest
 		Assert.True(Find<InsufficientAmountDialogListener>() == null);
 	}
 
-	// J9: the rewarded video from the dialog pays its coins.
+	// J9/J20: the rewarded video from the dialog pays its coins and closes it.
 	[Fact]
 	public void InsufficientDialogVideoPaysCoins()
 	{

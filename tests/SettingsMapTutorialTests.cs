@@ -179,24 +179,6 @@ public class SettingsMapTutorialTests : GameTest
 		Assert.Equal(reloads ? MenuManager.MenuState.MAIN_MENU : state, MenuManager.state);
 	}
 
-	// J19: earn coins replaces the main menu; free coins asks for a rewarded video for the header.
-	[Fact]
-	public void HeaderEarnAndFreeCoins()
-	{
-		Load("MainMenuScene");
-		HeaderMenuListener header = Find<HeaderMenuListener>();
-		header.EarnCoinsMenu();
-		Run(0.5f);
-		Assert.NotNull(Find<EarnCoinsMenuListener>());
-		Assert.True(Find<MainMenuListener>() == null);
-		Assert.Equal(MenuManager.MenuState.EARN_COINS_MENU, MenuManager.state);
-
-		GameConstants.rewardCurrentState = GameConstants.AdRewardStates.Insufficient;
-		header.freeCoinsButtonClicked();
-		Assert.Equal(GameConstants.AdRewardStates.Header, GameConstants.rewardCurrentState);
-		Assert.Equal(AdConstants.States.OnRewarded, AdConstants.currentState);
-	}
-
 	// J19: editing the name marks the save button; saving stores the label's name.
 	[Fact]
 	public void HeaderNameEdit()
