@@ -15,6 +15,9 @@ public static class MenuScenes
 	{
 		EngineHost.RegisterScene("MainMenuScene", MainMenuScene);
 		EngineHost.RegisterScene("MapScene", MapScene);
+		EngineHost.RegisterScene("TeamSelectionScene", TeamSelectionScene);
+		// The victory scene's content is not in the project: a blank scene with a camera.
+		EngineHost.RegisterScene("Victory Scene", () => Camera("Main Camera"));
 
 		Prefab<MainMenuListener>("Menus/MainMenu", "MainMenu", m => Part<PlayerProgressSubmenuManager>(m.transform, "PlayerProgress"));
 		Prefab<DestroySelf>("SubMenus/LoadingMenu", null, m => Label(m.transform, "Loading").text = "Loading...");
@@ -34,7 +37,16 @@ public static class MenuScenes
 		Prefab<PlayerAchievementsMenu>("Menus/PlayerAchievementsMenu", null, m => m.gameObject.AddComponent<AudioSource>());
 		Prefab<LanguageMenuListeners>("Menus/LanguageSettings");
 		Prefab<EarnCoinsMenuListener>("Menus/EarnCoinsMenu");
-		Prefab<SettingsMenuListener>("SubMenus/SettingsMenu", "settingMenu");
+		// The popup and its single buttons, each with its own SettingsMenuListener acting by its name.
+		Prefab<SettingsMenuListener>("SubMenus/SettingsMenu", "settingMenu", m =>
+		{
+			foreach (string name in new[] { "FacebookButton", "RateUsButton", "MusicButton", "FacebookShareButton", "RemoveAds" })
+			{
+				GameObject button = Button(m.transform, name);
+				button.GetComponent<UISprite>().spriteName = "Btn_ON";
+				Fill(button.AddComponent<SettingsMenuListener>());
+			}
+		});
 		// End of a match: the round-up (half time and full time), the score summary, the end menus.
 		Prefab<RoundUpMenuListener>("Menus/SummaryMenu");
 		Prefab<SummaryMenuManager>("SubMenus/QuickMatchEndMenuManager");
@@ -69,6 +81,14 @@ public static class MenuScenes
 		{
 			for (int i = 0; i < 12; i++) Button(c.countryButtonsParent.transform, "Country" + i).AddComponent<CountrySelectionButtonListener>();
 		});
+	}
+
+	// The team selection scene: MySceneManager opens the tournament or the team select menu.
+	public static void TeamSelectionScene()
+	{
+		Camera("Main Camera");
+		SoundManager();
+		Make<MySceneManager>("SceneManager");
 	}
 
 	public static Camera Camera(string name)

@@ -45,12 +45,10 @@ public class AdController : MonoBehaviour {
 		if (result != ShowResult.Finished)
 			return;
 		GameConstants.updateCoins (GameConstants.getCoins () + rewardCoins);
-		// A video started from the header refreshes the header's coins.
-		if (GameConstants.rewardCurrentState == GameConstants.AdRewardStates.Header) {
-			GameObject header = GameObject.FindGameObjectWithTag ("Header");
-			if (header != null)
-				header.GetComponent<HeaderMenuListener> ().updateCoins ();
-		}
+		// Wherever the video was started, the header shows the new balance.
+		GameObject header = GameObject.FindGameObjectWithTag ("Header");
+		if (header != null)
+			header.GetComponent<HeaderMenuListener> ().updateCoins ();
 	}
 
 	public void ShowBannerAd () {

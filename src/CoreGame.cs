@@ -725,10 +725,12 @@ public class CoreGame : MonoBehaviour
                             candidateToThrowIn.GetComponent<Player>().temporallyUnselectable = true;
                             candidateToThrowIn.GetComponent<Player>().timeToBeSelectable = 1.0f;
                             candidateToThrowIn.transform.LookAt(SearchPlayerNearBall(opponents).transform.position);
+                            GameStatsScript.otherTeamCorner += 1;
                         }
                         else
                         {
                             candidateToThrowIn.transform.LookAt (center);
+                            GameStatsScript.ownTeamCorner += 1;
                         }
 						// The horizontal input shifts the taker's facing by 10 degrees per unit of
 						// input.
@@ -755,14 +757,11 @@ public class CoreGame : MonoBehaviour
                     sphere.BallRigidbody.isKinematic = true;
 
 
-                    // Only a user-taken corner counts toward ownTeamCorner, reads the input and
-                    // waits for the pass button. The counters on both branches increase once per
-                    // frame while waiting, not once per corner.
+                    // Only a user-taken corner reads the input and waits for the pass button.
                     if (whoLastTouched.tag != "PlayerTeam1" && GameModeManager.mode != GameModeManager.GameMode.TRAINING)
                     {
                         passButtonHUDLabel.text = "CORNER";
                         sphere.gameObject.transform.position = new Vector3(sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
-                        GameStatsScript.ownTeamCorner += 1;
                         // Steers the aim sideways relative to the camera at a tenth of the
                         // horizontal input per frame.
                         target_throw_in += Camera.main.transform.right * (sphere.fHorizontal / 10f);
@@ -783,7 +782,6 @@ public class CoreGame : MonoBehaviour
                     else
                     {
                         sphere.gameObject.transform.position = new Vector3(sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
-                        GameStatsScript.otherTeamCorner += 1;
                         // The AI taker waits 2.1 s, then the timer is refilled for the next
                         // corner.
                         timeToSaqueopponentCorner -= Time.deltaTime;

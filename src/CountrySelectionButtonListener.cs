@@ -14,6 +14,8 @@ public class CountrySelectionButtonListener : MonoBehaviour {
     void OnClick()
     {
         LevelSelectionManager.instance.selectedOponentCountry = gameObject.name;
+        // The match names its opponent from team2, which counts from 1 in map mode.
+        ControllerScript.team2 = System.Array.IndexOf(ControllerScript.clubTeamName, gameObject.name) + 1;
 
         Debug.Log("--->>>> "+LevelSelectionManager.instance.selectedOponentCountry);
 

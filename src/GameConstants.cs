@@ -11,7 +11,6 @@ public class GameConstants {
 		QUICK_MATCH,
 		DAILY_CHALLENGE,
 		MAP,
-		CAREER,
 		SUDDEN_DEATH,
 		WORLDCUP,
 		LEAGUE,
@@ -269,9 +268,18 @@ public class GameConstants {
 		return PlayerPrefs.GetInt ("challengesPlayed", 0);
 	}
 
+	//* the store's item that removes ads
+	public static string removeAdsItemId = AdConstants.packageName + ".removeads";
+
 	//* ads stay on until a remove-ads purchase is recorded
 	public static bool shouldDisplayAds(){
 		return PlayerPrefs.GetInt ("RemoveAds", 0) == 0;
+	}
+
+	//* only the store's purchase or restore of removeAdsItemId calls this
+	public static void recordRemoveAdsPurchase(){
+		PlayerPrefs.SetInt ("RemoveAds", 1);
+		PlayerPrefs.Save ();
 	}
 
 	//* language, as an index into lang

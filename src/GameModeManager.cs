@@ -63,6 +63,16 @@ public class GameModeManager {
 		}
 	}
 
+	//* the team number ControllerScript.getTeamNameInt names as the current match's drawn opponent,
+	//* whether the mode counts team numbers from 0 or from 1
+	public static int tournamentOpponentNumber(){
+		int number = 0;
+		while (ControllerScript.getTeamNameInt (number) != (string)tornamentPlayingTeams[tournamentMatchNumber]) {
+			number++;
+		}
+		return number;
+	}
+
 	public static void tournamentQuitAndResetStaticVariables(){
 		tournamentMatchNumber = 0;
 		tornamentPlayingTeams.Clear ();

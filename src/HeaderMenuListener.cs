@@ -137,9 +137,9 @@ public class HeaderMenuListener : MonoBehaviour {
 	}
 
 	public void EditPlayerButtonClicked(){
-		if(GameObject.FindGameObjectWithTag("mainmenu")!=null){
+		if(GameObject.FindGameObjectWithTag("MainMenu")!=null){
 
-			Destroy(GameObject.FindGameObjectWithTag("mainmenu"));
+			Destroy(GameObject.FindGameObjectWithTag("MainMenu"));
 		}
 
 		MenuManager.subState = MenuManager.SubMenuState.MAIN_MENU;

@@ -47,7 +47,7 @@ public class SelectEnemyPlayerScript : MonoBehaviour {
 
 
 
-		if (GameConstants.mode == GameConstants.GameMode.CAREER) {
+		if (GameConstants.mode == GameConstants.GameMode.QUICK_MATCH) {
 
 			PlayerChangeButtons.SetActive(true);
 			playerNum = 8;
@@ -238,7 +238,7 @@ public class SelectEnemyPlayerScript : MonoBehaviour {
 	}
 	// function called when back button clicked
 	public void backButtonClicked(){
-		if (GameConstants.mode == GameConstants.GameMode.CAREER || GameConstants.mode == GameConstants.GameMode.DAILY_CHALLENGE) {
+		if (GameConstants.mode == GameConstants.GameMode.QUICK_MATCH || GameConstants.mode == GameConstants.GameMode.DAILY_CHALLENGE) {
 			Object.Instantiate(Resources.Load("Menus/MainMenu"));
 		} else if(GameConstants.mode == GameConstants.GameMode.SUDDEN_DEATH){	
 			Object.Instantiate(Resources.Load("Menus/SuddenDeathTournament"));		

@@ -155,9 +155,27 @@ public class SettingsMenuListener : MonoBehaviour {
 
 	}	
 	public void removeAds() {
+		IOS_StoreKitManagerScript.itemPurchaseCompleteEvent += new IOS_StoreKitManagerScript.PurchaseCompleteEvent (storeItemReceived);
+		IOS_StoreKitManagerScript.PurchaseItem (GameConstants.removeAdsItemId);
 	}
 
 	public void restorePurchases() {
+		IOS_StoreKitManagerScript.itemRestoreSuccessfullEvent += new IOS_StoreKitManagerScript.SuccessfullRestoreEvent (storeItemReceived);
+		IOS_StoreKitManagerScript.RestoreProducts ();
     }
+
+	// A failed purchase comes back with an empty id and records nothing; the store may still
+	// succeed later, so the handlers stay until this object goes.
+	void storeItemReceived(string itemKey){
+		if (itemKey == GameConstants.removeAdsItemId) {
+			GameConstants.recordRemoveAdsPurchase ();
+			Destroy (GameObject.Find ("RemoveAds"));
+		}
+	}
+
+	void OnDestroy(){
+		IOS_StoreKitManagerScript.itemPurchaseCompleteEvent -= new IOS_StoreKitManagerScript.PurchaseCompleteEvent (storeItemReceived);
+		IOS_StoreKitManagerScript.itemRestoreSuccessfullEvent -= new IOS_StoreKitManagerScript.SuccessfullRestoreEvent (storeItemReceived);
+	}
 
 }

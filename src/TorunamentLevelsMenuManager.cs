@@ -57,8 +57,8 @@ public class TorunamentLevelsMenuManager : MonoBehaviour {
 
 	
 	public void nextButtonClicked () {
-		// The match number becomes team2's index, so it must match the team list order.
-		ControllerScript.team2 = GameModeManager.tournamentMatchNumber;//setting team2
+		// team2 becomes the team drawn for the current match.
+		ControllerScript.team2 = GameModeManager.tournamentOpponentNumber();//setting team2
 		Instantiate (Resources.Load ("Menus/VersusMenu"));	
 		Destroy (this.transform.root.gameObject);	
 	}

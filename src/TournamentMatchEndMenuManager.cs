@@ -46,6 +46,8 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 	
 	public void nextMatchButtonClicked () {
 		Time.timeScale = 1;
+		GameModeManager.tournamentMatchNumber++;
+		ControllerScript.team2 = GameModeManager.tournamentOpponentNumber();
 		MenuManager.state = MenuManager.MenuState.VERSUS_MENU;
 		
 		Application.LoadLevel ("MainMenuScene");
@@ -58,7 +60,7 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 	
 	public void QuitMatchButtonClicked () {
 		Time.timeScale = 1;
-		// The quit check uses the sudden-death counters, and so does the reset in QuitTournament.
+		// The quit check uses the sudden-death counters.
 		if(GameConstants.suddenDeathMatchNumber == GameConstants.suddenDeathTotalMatches-1){
 			QuitTournament();		
 		}else{
@@ -75,6 +77,7 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 	void QuitTournament(){		
 		MenuManager.state = MenuManager.MenuState.MAIN_MENU;
 		GameConstants.SuddenDeathQuitAndResetStaticVariables();
+		GameModeManager.tournamentQuitAndResetStaticVariables();
 		Application.LoadLevel ("MainMenuScene");		
 	}
 	

@@ -26,7 +26,7 @@ public class UserProfileData : MonoBehaviour {
 		if (ControllerScript.team1 == 1) {
 			ControllerScript.team1 = 1;
 		}
-		team1Logo.spriteName = GameConstants.getClubName();
+		team1Logo.spriteName = ControllerScript.team1Name;
 		// An empty saved name means a first-time profile, so the close button is removed and the
 		// player has to complete the form.
 		if (GameConstants.getPlayerName () == string.Empty) {

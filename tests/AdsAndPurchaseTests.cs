@@ -1,6 +1,6 @@
 // J20 ads (AdController on the ads stand-in) and J21 in-app purchase (IOS_StoreKitManagerScript on the
 // StoreKit plugin stand-in, which answers unpaid). A remove-ads purchase is recorded here only by the
-// test's own PlayerPrefs call: nothing in the game records one.
+// test's own call.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -9,7 +9,7 @@ using Xunit;
 public class AdsAndPurchaseTests : GameTest
 {
 	// A purchase recorded by the test itself, as only a real purchase could.
-	static void RecordRemoveAdsPurchase() { PlayerPrefs.SetInt("RemoveAds", 1); }
+	static void RecordRemoveAdsPurchase() { GameConstants.recordRemoveAdsPurchase(); }
 
 	// J20: the header's free-coins button plays a rewarded video that pays 50 coins and refreshes the header.
 	[Fact]
@@ -27,7 +27,8 @@ public class AdsAndPurchaseTests : GameTest
 		Assert.Equal("550", header.coinsLabel.text);
 	}
 
-	// J20: the earn-coins menu (opened from the header) pays for a video; Back returns to the main menu.
+	// J20: the earn-coins menu (opened from the header) pays for a video and the header shows it; Back
+	// returns to the main menu.
 	[Fact]
 	public void EarnCoinsMenuVideoPaysAndBackReturnsToTheMainMenu()
 	{
@@ -41,6 +42,7 @@ public class AdsAndPurchaseTests : GameTest
 		Run(0.1f);
 		Assert.Equal(GameConstants.AdRewardStates.Insufficient, GameConstants.rewardCurrentState);
 		Assert.Equal(550, GameConstants.getCoins());
+		Assert.Equal("550", Find<HeaderMenuListener>().coinsLabel.text);
 
 		menu.backButtonClicked();
 		Run(0.1f);

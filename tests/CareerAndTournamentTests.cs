@@ -226,9 +226,8 @@ public class CareerAndTournamentTests : GameTest
 
 		menu.nextButtonClicked();
 		Run(0.2f);
-		Assert.Equal(1, ControllerScript.team2);
 		Assert.True(Find<TorunamentLevelsMenuManager>() == null);
-		Assert.NotNull(Find<SelectEnemyPlayerScript>());
+		Assert.Equal(teams[1], Find<SelectEnemyPlayerScript>().team2Name.text);
 	}
 
 	// J10: Back asks first; closing keeps the tournament, confirming quits and resets it.
@@ -255,7 +254,8 @@ public class CareerAndTournamentTests : GameTest
 		Assert.NotNull(Find<CustomizePlayerMenuListener>());
 	}
 
-	// J10: the next-match button stays only after a win that is not the last match.
+	// J10: the next-match button stays only after a win that is not the last match, and leads to the
+	// next match against the team drawn for it; quitting ends the bracket's tournament.
 	[Theory]
 	[InlineData(GameConstants.Winner.PLAYER, 1, true)]
 	[InlineData(GameConstants.Winner.AI, 1, false)]
@@ -266,6 +266,7 @@ public class CareerAndTournamentTests : GameTest
 		GameModeManager.mode = GameModeManager.GameMode.SUDDEN_DEATH;
 		GameConstants.winner = winner;
 		GameModeManager.tournamentMatchNumber = match;
+		GameModeManager.tornamentPlayingTeams.AddRange(new[] { "ARS", "PRS", "MNC" });
 		ControllerScript.team1Name = "BYN";
 		ControllerScript.team2 = 3;
 		GameStatsScript.ownTeamGoals = 2;
@@ -277,12 +278,21 @@ public class CareerAndTournamentTests : GameTest
 		Assert.Equal("BAR", end.team2Label.text);
 		Assert.Equal("2 - 1", end.goalsLabel.text);
 		Assert.Equal(offered, end.nextMatchButton != null);
-		if (!offered) return;
+		if (!offered)
+		{
+			end.QuitMatchButtonClicked();
+			Run(0.2f);
+			Find<AlertDialogManager>().okButtonClicked();
+			Assert.Equal(0, GameModeManager.tournamentMatchNumber);
+			Assert.Empty(GameModeManager.tornamentPlayingTeams);
+			return;
+		}
 
 		end.nextMatchButtonClicked();
 		Run(0.2f);
 		Assert.Equal("MainMenuScene", Application.loadedLevelName);
-		Assert.NotNull(Find<SelectEnemyPlayerScript>());
+		Assert.Equal(2, GameModeManager.tournamentMatchNumber);
+		Assert.Equal("MNC", Find<SelectEnemyPlayerScript>().team2Name.text);
 	}
 
 	// J10: the tournament manager lives only in a tournament, once, and draws a new opponent each

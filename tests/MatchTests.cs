@@ -379,8 +379,9 @@ public class MatchTests : GameTest
 			Assert.Equal(CoreGame.InGameState.CORNER_CHASING, game.GetState());
 			Assert.Equal(taker, game.candidateToThrowIn.tag);
 			Assert.Equal(new Vector3(29.5f, 0.18f, end * 49.5f), ball.transform.position);
-			Play(0.1f);
-			Assert.True(taker == "PlayerTeam1" ? GameStatsScript.ownTeamCorner > 0 : GameStatsScript.otherTeamCorner > 0);
+			Play(0.5f);
+			// Counted once, for the side taking it, however long the taker waits.
+			Assert.Equal(taker == "PlayerTeam1" ? new[] { 1, 0 } : new[] { 0, 1 }, new[] { GameStatsScript.ownTeamCorner, GameStatsScript.otherTeamCorner });
 		}
 		else
 		{

@@ -263,22 +263,25 @@ public class PlayerMenusTests : GameTest
 		Assert.Equal("RMD", PlayerPrefs.GetString("mySelectedTeamName"));
 	}
 
-	// J15: OK ends the tournaments in progress only when the team or the name changed.
+	// J15: the logo shows the saved team; OK saves the team shown, and ends the tournaments in progress
+	// only when the team or the name changed.
 	[Theory]
-	[InlineData(false, 3)]
-	[InlineData(true, 1)]
-	public void ProfileResetsTournamentsOnATeamChange(bool changeTeam, int matchNumberAfter)
+	[InlineData(false, 3, "BYN")]
+	[InlineData(true, 1, "BAR")]
+	public void ProfileResetsTournamentsOnATeamChange(bool changeTeam, int matchNumberAfter, string teamAfter)
 	{
 		SetPrefs("playerName", "Ann", "playerAge", "20", "mySelectedTeam", 3, "mySelectedTeamName", "BYN",
-			"leaguaeMatchNumber", 3, "suddenDeathMatchNumber", 3);
+			"leaguaeMatchNumber", 3, "suddenDeathMatchNumber", 3, "clubName", "NORTHERN STARS");
 		GameConstants.unlockItem("Tutorial");
 		Load("MainMenuScene");
 		Header().updateProfileButtonClicked();
 		Run(0.5f);
 		UserProfileData profile = Find<UserProfileData>();
+		Assert.Equal("BYN", profile.team1Logo.spriteName);
 		if (changeTeam) profile.downArrowClicked();
 		profile.okBtnClicked();
 		Run(0.5f);
+		Assert.Equal(teamAfter, PlayerPrefs.GetString("mySelectedTeamName"));
 		Assert.Equal(matchNumberAfter, PlayerPrefs.GetInt("leaguaeMatchNumber"));
 		Assert.Equal(matchNumberAfter, PlayerPrefs.GetInt("suddenDeathMatchNumber"));
 		Assert.Equal("updated", profile.status.text);

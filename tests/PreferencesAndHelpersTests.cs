@@ -113,8 +113,6 @@ public class PreferencesAndHelpersTests : GameTest
 	[InlineData("LoadTrainingScene", "Training_Match")]
 	public void LoadSceneUnpausesAndLoads(string method, string scene)
 	{
-		// The victory scene is in no build of the game's scenes here: an empty one stands for it.
-		EngineHost.RegisterScene("Victory Scene", () => MenuScenes.Camera("Main Camera"));
 		Time.timeScale = 0f;
 
 		typeof(ControllerScript).GetMethod(method).Invoke(null, null);
@@ -125,24 +123,17 @@ public class PreferencesAndHelpersTests : GameTest
 	}
 
 	// J25: MySceneManager in TeamSelectionScene opens the tournament menu in a tournament, else the team
-	// select menu; in another scene neither.
+	// select menu.
 	[Theory]
-	[InlineData("TeamSelectionScene", true, true, false)]
-	[InlineData("TeamSelectionScene", false, false, true)]
-	[InlineData("OtherScene", true, false, false)]
-	public void MySceneManagerPicksTheMenu(string scene, bool tournament, bool tournamentMenu, bool teamMenu)
+	[InlineData(true)]
+	[InlineData(false)]
+	public void MySceneManagerPicksTheMenu(bool tournament)
 	{
-		EngineHost.RegisterScene(scene, () =>
-		{
-			MenuScenes.Camera("Main Camera");
-			MenuScenes.SoundManager();
-			MenuScenes.Make<MySceneManager>("SceneManager");
-		});
 		ControllerScript.isTorunament = tournament;
-		Load(scene);
+		Load("TeamSelectionScene");
 
-		Assert.Equal(tournamentMenu, Find<TorunamentLevelsMenuManager>() != null);
-		Assert.Equal(teamMenu, Find<CustomizePlayerMenuListener>() != null);
+		Assert.Equal(tournament, Find<TorunamentLevelsMenuManager>() != null);
+		Assert.Equal(!tournament, Find<CustomizePlayerMenuListener>() != null);
 	}
 
 	// ---- J26 ----

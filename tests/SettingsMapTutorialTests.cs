@@ -1,6 +1,7 @@
 // J17-J19, J22, J23: settings, languages, the header's buttons, the map's country buttons and the
 // tutorial menu.
 using UnityEngine;
+using UnityEngine.Advertisements;
 using Xunit;
 
 public class SettingsMapTutorialTests : GameTest
@@ -60,38 +61,59 @@ public class SettingsMapTutorialTests : GameTest
 		Assert.True(SoundEffectManager.instance.menuSound.isPlaying);
 	}
 
-	// J17: on single buttons the script acts by the button's name.
+	// J17: the popup's single buttons act by their names.
 	[Fact]
 	public void SettingsNamedButtons()
 	{
-		Load("MainMenuScene");
-		SettingsMenuListener share = MenuScenes.Make<SettingsMenuListener>("FacebookShareButton", null, s => s.gameObject.AddComponent<UISprite>().spriteName = "Btn_ON");
+		OpenSettings();
+		GameObject share = GameObject.Find("FacebookShareButton");
 		share.SendMessage("OnClick");
 		Assert.False(ControllerScript.isFacebookSharingEnabled());
 		share.SendMessage("OnClick");
 		Assert.True(ControllerScript.isFacebookSharingEnabled());
 
-		SettingsMenuListener music = MenuScenes.Make<SettingsMenuListener>("MusicButton", null, s => s.gameObject.AddComponent<UISprite>().spriteName = "Btn_ON");
+		GameObject music = GameObject.Find("MusicButton");
 		music.SendMessage("OnClick");
 		Assert.Equal("Btn_OFF", music.GetComponent<UISprite>().spriteName);
 		Assert.False(ControllerScript.isSoundOn());
 
-		MenuScenes.Make<SettingsMenuListener>("FacebookButton").SendMessage("OnClick");
-		MenuScenes.Make<SettingsMenuListener>("RateUsButton").SendMessage("OnClick");
+		GameObject.Find("FacebookButton").SendMessage("OnClick");
+		GameObject.Find("RateUsButton").SendMessage("OnClick");
 		Assert.Equal(new[] { GameConstants.shareFacebook, GameConstants.ratepopubUrl }, EngineHost.OpenedUrls);
 	}
 
-	// J17: the RemoveAds button stays while ads show and removes itself once a purchase is recorded.
+	// J17, J21: RemoveAds and Restore ask the store, whose stand-in answers failed: ads stay on. Only the
+	// store's success for the item (sent here by the test) turns ads off and removes the RemoveAds button.
 	[Theory]
-	[InlineData(0, true)]
-	[InlineData(1, false)]
-	public void SettingsRemoveAdsButton(int removeAdsBought, bool stays)
+	[InlineData("removeAds", "InAppSuccessfull")]
+	[InlineData("restorePurchases", "RestoreSuccessfull")]
+	public void SettingsRemoveAdsAndRestoreReachTheStore(string button, string storeSuccess)
 	{
-		PlayerPrefs.SetInt("RemoveAds", removeAdsBought);
-		Load("MainMenuScene");
-		SettingsMenuListener button = MenuScenes.Make<SettingsMenuListener>("RemoveAds");
+		SettingsMenuListener settings = OpenSettings();
+		AdController ads = GameObject.FindGameObjectWithTag("UI").GetComponent<AdController>();
+		Advertisement.Shown.Clear();
+		settings.SendMessage(button);
 		Run(0.1f);
-		Assert.Equal(stays, button != null);
+		AdConstants.currentState = AdConstants.States.OnPause;
+		ads.ChangeState();
+		Assert.Equal(new[] { "video" }, Advertisement.Shown);
+		Assert.NotNull(GameObject.Find("RemoveAds"));
+
+		GameObject.Find("IOS_StoreKitManager").SendMessage(storeSuccess, GameConstants.removeAdsItemId);
+		Run(0.1f);
+		ads.ChangeState();
+		Assert.Single(Advertisement.Shown);
+		Assert.False(GameConstants.shouldDisplayAds());
+		Assert.Null(GameObject.Find("RemoveAds"));
+	}
+
+	// J17: with ads already removed the RemoveAds button removes itself when the popup opens.
+	[Fact]
+	public void SettingsRemoveAdsButtonGoesOnceAdsAreOff()
+	{
+		GameConstants.recordRemoveAdsPurchase();
+		OpenSettings();
+		Assert.Null(GameObject.Find("RemoveAds"));
 	}
 
 	// J17: the tutorial button asks first; OK starts the tutorial match.
@@ -139,7 +161,8 @@ public class SettingsMapTutorialTests : GameTest
 		Assert.NotNull(Find<MainMenuListener>());
 	}
 
-	// J19: store, settings and edit player open once however often they are hit; profile opens.
+	// J19: store, settings and edit player open once however often they are hit (edit player in place of
+	// the main menu); profile opens.
 	[Fact]
 	public void HeaderButtonsOpenTheirMenusOnce()
 	{
@@ -159,6 +182,7 @@ public class SettingsMapTutorialTests : GameTest
 		Assert.Equal(StoreMenuListener.StoreMenuState.SELF_BUY, StoreMenuListener.state);
 		Assert.Single(GameObject.FindGameObjectsWithTag("settingMenu"));
 		Assert.Single(GameObject.FindGameObjectsWithTag("playerCustomMenu"));
+		Assert.Null(Find<MainMenuListener>());
 		Assert.Equal(MenuManager.SubMenuState.MAIN_MENU, MenuManager.subState);
 		Assert.NotNull(Find<UserProfileData>());
 	}
@@ -194,7 +218,7 @@ public class SettingsMapTutorialTests : GameTest
 	}
 
 	// J22: the map button loads MapScene (header at the next level, the first map's four teams on the
-	// country buttons, the rest removed); a country button stores the opponent and loads the match.
+	// country buttons, the rest removed); a country button loads the match against that country.
 	[Fact]
 	public void MapCountryButtonStartsTheMatch()
 	{
@@ -215,6 +239,7 @@ public class SettingsMapTutorialTests : GameTest
 		Assert.Equal(GameConstants.GameMode.MAP, GameConstants.mode);
 		Run(0.5f);
 		Assert.NotNull(Find<CoreGame>());
+		Assert.Equal("BYN", GameObject.Find("Team2Name").GetComponent<UILabel>().text);
 	}
 
 	// J22: the buttons hold the selected map's teams, wrapping round the team list.

@@ -116,6 +116,7 @@ public class StartAndVersusTests : GameTest
 		Assert.Equal("ACME FC", versus.team1Name.text);
 		Assert.Equal("DTN", versus.team1Flag.spriteName);
 		Assert.Equal("3", versus.timeLabel.text);
+		Assert.Equal(new[] { "LCS", "LCS", "8" }, new[] { versus.team2Name.text, versus.team2Flag.spriteName, versus.RankLabel.text });
 
 		versus.buttonUpClicked();
 		Assert.Equal("ATL", versus.team2Name.text);
@@ -159,10 +160,10 @@ public class StartAndVersusTests : GameTest
 		Assert.Equal(6, ControllerScript.getGamePlayTimeFactor());
 	}
 
-	// J3: the opponent named by mode (career rank 8, map level 12 wraps to the last club, knockout
+	// J3: the opponent named by mode (quick match rank 8, map level 12 wraps to the last club, knockout
 	// team2 indexes from 0), and Back by mode.
 	[Theory]
-	[InlineData(GameConstants.GameMode.CAREER, GameModeManager.GameMode.TOURNAMENT, "LCS", "MainMenu")]
+	[InlineData(GameConstants.GameMode.QUICK_MATCH, GameModeManager.GameMode.QUICK_MATCH, "LCS", "MainMenu")]
 	[InlineData(GameConstants.GameMode.MAP, GameModeManager.GameMode.MAP, "NPL", "MapScene")]
 	[InlineData(GameConstants.GameMode.SUDDEN_DEATH, GameModeManager.GameMode.SUDDEN_DEATH, "BAR", "SuddenDeathTournament")]
 	public void VersusNamesTheOpponentAndGoesBackByMode(GameConstants.GameMode mode, GameModeManager.GameMode managerMode, string opponent, string back)
