@@ -10,7 +10,7 @@ public class LevelSelectionManager : MonoBehaviour {
 	public int selectedMapNumber;
 	public string selectedOponentCountry;
 	//* teams playing on each map
-	public int teamsPerContinent = 4;
+	int teamsPerContinent = 4;
 
 	void Awake () {
 		instance = this;

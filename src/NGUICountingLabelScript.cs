@@ -7,7 +7,7 @@ using UnityEngine;
 public class NGUICountingLabelScript : MonoBehaviour {
 
 	public int endingValue;
-	public int framesToCount = 50;
+	int framesToCount = 50;
 
 	int currentValue;
 	UILabel label;

@@ -15,7 +15,7 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		public static bool isInitialized { get; private set; }
+		static bool isInitialized;
 		public static readonly List<string> Shown = new List<string>();
 
 		public static void Initialize(string gameId, bool testMode = false)

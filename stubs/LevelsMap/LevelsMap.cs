@@ -18,7 +18,7 @@ namespace Assets.Plugins.SmartLevelsMap.Scripts
 		}
 
 		// Stars of a completed level; 0 when it is not completed.
-		public static int GetStars(int number)
+		static int GetStars(int number)
 		{
 			return PlayerPrefs.GetInt(Key(number), 0);
 		}

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public Transform transform { get { return go?.transform; } }
 		public override string name { get { return go != null ? go.name : base.name; } set { if (go != null) go.name = value; else base.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string tag) { return go.tag == tag; }
 
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
@@ -87,14 +86,12 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
 		internal Coroutine waiter;
-		internal int mode, minFrame; // mode 0: after Update, 1: end of frame, 3: waiting for another coroutine
+		internal int mode, minFrame; // mode 0: after Update, 3: waiting for another coroutine
 		internal double until;
 		internal bool done;
 
@@ -110,7 +107,6 @@ namespace UnityEngine
 			int frame = Time.frameCount;
 			mode = 0; until = 0; minFrame = frame + 1;
 			if (y is WaitForSeconds w) until = Time.now + w.seconds;
-			else if (y is WaitForEndOfFrame) { mode = 1; minFrame = Engine.inFrame && !Engine.inEndOfFrame ? frame : frame + 1; }
 			else if (y is IEnumerator e) y = owner.StartCoroutine(e);
 			if (y is Coroutine c && c != this)
 			{

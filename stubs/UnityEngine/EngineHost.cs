@@ -29,9 +29,8 @@ namespace UnityEngine
 		public static List<string> OpenedUrls = new List<string>();
 		public static bool QuitRequested;
 		// Exceptions thrown by game code are caught, as Unity does, kept here and written once each to
-		// standard error. Debug.Log* go to the console only when Verbose is set.
+		// standard error.
 		public static List<Exception> Errors = new List<Exception>();
-		public static bool Verbose;
 	}
 
 	// Methods the engine calls by name, found once per type.
@@ -62,7 +61,7 @@ namespace UnityEngine
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
-		internal static bool inFrame, inEndOfFrame, dirty;
+		internal static bool dirty;
 
 		static readonly Dictionary<Type, Callbacks> callbacks = new Dictionary<Type, Callbacks>();
 		static readonly Dictionary<(Type, string), MethodInfo[]> named = new Dictionary<(Type, string), MethodInfo[]>();
@@ -309,7 +308,6 @@ namespace UnityEngine
 		// ---- frame ----
 		internal static void Frame(float dt)
 		{
-			inFrame = true;
 			Time.BeginFrame(dt);
 			Input.BeginFrame();
 			RunStarts();
@@ -324,7 +322,7 @@ namespace UnityEngine
 			}
 			Each(updaters, 0);
 			RunInvokes();
-			StepCoroutines(0);
+			StepCoroutines();
 			for (int i = 0, n = ticked.Count; i < n; i++)
 			{
 				var c = ticked[i];
@@ -333,13 +331,9 @@ namespace UnityEngine
 			}
 			Each(lateUpdaters, 2);
 			Each(guiUpdaters, 3);
-			inEndOfFrame = true;
-			StepCoroutines(1);
-			inEndOfFrame = false;
 			for (int i = 0; i < destroyQueue.Count; i++)
 				if (destroyQueue[i].Value <= Time.now) { var o = destroyQueue[i].Key; destroyQueue.RemoveAt(i--); DestroyNow(o); }
 			Sweep();
-			inFrame = false;
 		}
 
 		static void RunStarts()
@@ -379,13 +373,13 @@ namespace UnityEngine
 			}
 		}
 
-		// phase 0: after Update (null, WaitForSeconds); 1: end of frame.
-		static void StepCoroutines(int phase)
+		// After Update (null, WaitForSeconds).
+		static void StepCoroutines()
 		{
 			for (int i = 0, n = coroutines.Count; i < n; i++)
 			{
 				var c = coroutines[i];
-				if (c.done || c.mode != phase) continue;
+				if (c.done || c.mode != 0) continue;
 				if (c.owner.destroyed || !c.owner.go.activeInHierarchy) { c.done = true; continue; }
 				if (Time.frameCount < c.minFrame || Time.now < c.until) continue;
 				c.Step();
@@ -415,7 +409,7 @@ namespace UnityEngine
 			objects.Clear(); components.Clear(); tags.Clear(); ticked.Clear(); colliders.Clear(); bodies.Clear();
 			updaters.Clear(); fixedUpdaters.Clear(); lateUpdaters.Clear(); guiUpdaters.Clear(); pendingStart.Clear();
 			coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); pendingWake.Clear();
-			suspend = assetMode = 0; dirty = inFrame = inEndOfFrame = false;
+			suspend = assetMode = 0; dirty = false;
 			Physics.contacts.Clear();
 			Time.Reset();
 			Input.Reset();

@@ -22,10 +22,6 @@ namespace UnityEngine
 			Attach(transform);
 			if (!isAsset) Engine.AddObject(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
 
 		public GameObject gameObject { get { return this; } }
 		public string tag
@@ -38,7 +34,6 @@ namespace UnityEngine
 				_tag = value;
 			}
 		}
-		public bool CompareTag(string tag) { return _tag == tag; }
 
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy

@@ -99,7 +99,7 @@ namespace UnityEngine
 		}
 
 		// Fields copied per type: engine-side types (this assembly) keep all their state; game scripts
-		// get what Unity serializes (public or [SerializeField], not readonly, of a serializable type).
+		// get what Unity serializes (public, not readonly, of a serializable type).
 		static readonly Dictionary<Type, FieldInfo[]> plans = new Dictionary<Type, FieldInfo[]>();
 		static FieldInfo[] Plan(Type type)
 		{
@@ -110,7 +110,7 @@ namespace UnityEngine
 				{
 					if ((f.Attributes & FieldAttributes.NotSerialized) != 0) continue;
 					if (t.Assembly == typeof(Object).Assembly) { list.Add(f); continue; }
-					if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsInitOnly && Serializable(f.FieldType)) list.Add(f);
+					if (f.IsPublic && !f.IsInitOnly && Serializable(f.FieldType)) list.Add(f);
 				}
 			return plans[type] = list.ToArray();
 		}
@@ -187,9 +187,6 @@ namespace UnityEngine
 			return r;
 		}
 	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class HideInInspector : Attribute { }

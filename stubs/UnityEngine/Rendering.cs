@@ -49,11 +49,10 @@ namespace UnityEngine
 			floats = new Dictionary<string, float>(source.floats);
 		}
 
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+		public Texture mainTexture { set { SetTexture("_MainTex", value); } }
 
 		public void SetColor(string name, Color value) { colors[name] = value; }
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
-		public Texture GetTexture(string name) { Texture t; return textures.TryGetValue(name, out t) ? t : null; }
 		public void SetFloat(string name, float value) { floats[name] = value; }
 	}
 

@@ -134,7 +134,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Values[key] = value; }
 		public static void SetString(string key, string value) { Values[key] = value ?? ""; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
 		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
@@ -160,13 +159,8 @@ namespace UnityEngine
 
 	public static class Debug
 	{
-		static void Write(string kind, object message)
-		{
-			if (EngineHost.Verbose) Console.WriteLine(kind + (message == null ? "Null" : message.ToString()));
-		}
-		public static void Log(object message) { Write("", message); }
-		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogError(object message) { Write("Error: ", message); }
+		public static void Log(object message) { }
+		public static void LogError(object message) { }
 	}
 
 	public static class Screen

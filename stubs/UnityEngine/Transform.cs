@@ -1,11 +1,10 @@
 // Part of the plain stand-in for the Unity engine: Transform (hierarchy; local position, rotation and
 // scale; world values through the parent chain).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public sealed class Transform : Component, IEnumerable
+	public sealed class Transform : Component
 	{
 		internal Vector3 localPos, localScl = Vector3.one;
 		internal Quaternion localRot = Quaternion.identity;
@@ -40,7 +39,6 @@ namespace UnityEngine
 		public Transform root { get { var t = this; while (t.parentField != null) t = t.parentField; return t; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 		// A child by name, or by a path of names separated by '/'.
 		public Transform Find(string path)
 		{
@@ -57,7 +55,6 @@ namespace UnityEngine
 
 		// ---- local values ----
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Quaternion localRotation { get { return localRot; } set { localRot = value; } }
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 		public Vector3 localEulerAngles { get { return localRot.eulerAngles; } set { localRot = Quaternion.Euler(value); } }
 
@@ -91,7 +88,6 @@ namespace UnityEngine
 			var l = Quaternion.Inverse(localRot) * (p - localPos);
 			return new Vector3(Div(l.x, localScl.x), Div(l.y, localScl.y), Div(l.z, localScl.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		// ---- motion ----
