@@ -7,13 +7,7 @@ using Object = UnityEngine.Object;
 
 public class CareerAndTournamentTests : GameTest
 {
-	static CareerMenuListener Career()
-	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().careerButtonClicked();
-		Run(0.2f);
-		return Find<CareerMenuListener>();
-	}
+	static CareerMenuListener Career() { return Open<CareerMenuListener>((main, header) => main.careerButtonClicked()); }
 
 	// J8
 	[Fact]
@@ -184,10 +178,7 @@ public class CareerAndTournamentTests : GameTest
 	{
 		GameConstants.koUnlock(1);
 		PlayerPrefs.SetString("mySelectedTeamName", "BYN");
-		Load("MainMenuScene");
-		Find<MainMenuListener>().KnockOutButtonClicked();
-		Run(0.2f);
-		return Find<TorunamentLevelsMenuManager>();
+		return Open<TorunamentLevelsMenuManager>((main, header) => main.KnockOutButtonClicked());
 	}
 
 	static string Row(TorunamentLevelsMenuManager menu, int match, int part)

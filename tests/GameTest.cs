@@ -73,4 +73,14 @@ public abstract class GameTest : IDisposable
 		Application.LoadLevel(scene);
 		Run(0.5f);
 	}
+
+	// Loads MainMenuScene, presses a button of the main menu or the header (a call of the handler the
+	// button calls) and returns the menu that opened half a second later.
+	protected static T Open<T>(Action<MainMenuListener, HeaderMenuListener> press) where T : UnityEngine.Object
+	{
+		Load("MainMenuScene");
+		press(Find<MainMenuListener>(), Find<HeaderMenuListener>());
+		Run(0.5f);
+		return Find<T>();
+	}
 }

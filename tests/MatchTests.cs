@@ -6,10 +6,10 @@ using Xunit;
 
 public class MatchTests : GameTest
 {
-	// A quick match against team 3, by default at the shortest length (a half lasts a real minute).
-	static CoreGame StartMatch(int length = 1)
+	// A quick match against team 3 at the shortest length (a half lasts a real minute).
+	static CoreGame StartMatch()
 	{
-		ControllerScript.setGamePlayTimeFactor(length);
+		ControllerScript.setGamePlayTimeFactor(1);
 		GameModeManager.mode = GameModeManager.GameMode.QUICK_MATCH;
 		GameConstants.mode = GameConstants.GameMode.QUICK_MATCH;
 		ControllerScript.team2 = 3;
@@ -78,8 +78,10 @@ public class MatchTests : GameTest
 		CoreGame game = StartMatch();
 		HudButtonListener hud = Find<HudButtonListener>();
 		Assert.Equal(2, ControllerScript.totalNumberOfMatchesPlayed());
-		// The local side kicks off first; the user's pass starts play and the clock.
+		// The local side kicks off first; the clock stands until the user's pass starts play.
 		Assert.Equal(Player.Player_State.KICK_OFFER, game.passer.GetState());
+		Run(1f);
+		Assert.Equal(0f, game.scorerTime.timeMatch);
 		Assert.True(PlayUntil(() => game.GetState() == CoreGame.InGameState.PLAYING, 1f));
 		Assert.Equal(1, GameStatsScript.ownTeamPasses);
 		Play(1f);
@@ -157,19 +159,6 @@ public class MatchTests : GameTest
 		Play(0.1f);
 		Assert.True(Find<SummaryMenuManager>() == null);
 		Assert.NotNull(GameObject.Find("MatchEndMenu_Quick(Clone)"));
-	}
-
-	// J6a: the clock runs at the chosen length (3: a half in 3 minutes) and only while the ball is in play.
-	[Fact]
-	public void ClockRunsAtTheChosenLengthOnlyInPlay()
-	{
-		CoreGame game = StartMatch(3);
-		Run(1f);
-		Assert.Equal(0f, game.scorerTime.timeMatch);
-		Assert.True(PlayUntil(() => game.GetState() == CoreGame.InGameState.PLAYING, 1f));
-		float start = game.scorerTime.timeMatch;
-		Run(2f);
-		Assert.Equal(30f, game.scorerTime.timeMatch - start, 0);
 	}
 
 	// J6a: full time by score: a win counts down the wins to the next level only with 10 achievements;

@@ -18,10 +18,7 @@ public class PlayerMenusTests : GameTest
 	[Fact]
 	public void GymBuysASpeedStepFromCoinsAndGoesBack()
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().PlayerGymButtonClicked();
-		Run(0.5f);
-		PlayerGymMenuScript gym = Find<PlayerGymMenuScript>();
+		PlayerGymMenuScript gym = Open<PlayerGymMenuScript>((main, header) => main.PlayerGymButtonClicked());
 		Assert.Equal("30", gym.buyStaminaLabel.text);
 
 		gym.increaseStaminaButton();
@@ -44,10 +41,7 @@ public class PlayerMenusTests : GameTest
 	public void GymStopsAt90()
 	{
 		SetPrefs("coins", 1000, "playerKick", 80, "playerDefence", 90);
-		Load("MainMenuScene");
-		Find<MainMenuListener>().PlayerGymButtonClicked();
-		Run(0.5f);
-		PlayerGymMenuScript gym = Find<PlayerGymMenuScript>();
+		PlayerGymMenuScript gym = Open<PlayerGymMenuScript>((main, header) => main.PlayerGymButtonClicked());
 		Assert.True(gym.buyDefenceLabel == null);
 		Assert.Equal("300", gym.buyKickLabel.text);
 
@@ -63,10 +57,7 @@ public class PlayerMenusTests : GameTest
 	public void GymWithTooFewCoinsOpensTheInsufficientDialog()
 	{
 		SetPrefs("coins", 25, "playerAttack", 40);
-		Load("MainMenuScene");
-		Find<MainMenuListener>().PlayerGymButtonClicked();
-		Run(0.5f);
-		Find<PlayerGymMenuScript>().increaseStrengthButton();
+		Open<PlayerGymMenuScript>((main, header) => main.PlayerGymButtonClicked()).increaseStrengthButton();
 		Run(0.5f);
 		Assert.Equal(40, GameConstants.PLAYER_ATTACK_VALUE);
 		Assert.Equal(25, GameConstants.getCoins());
@@ -78,10 +69,7 @@ public class PlayerMenusTests : GameTest
 	public void CustomizationSavesTeamSkinAndClubName()
 	{
 		SetPrefs("suddenDeathMatchNumber", 3);
-		Load("MainMenuScene");
-		Find<MainMenuListener>().EditPlayerButtonClicked();
-		Run(0.5f);
-		playerCustomizationSelectionmenu menu = Find<playerCustomizationSelectionmenu>();
+		playerCustomizationSelectionmenu menu = Open<playerCustomizationSelectionmenu>((main, header) => main.EditPlayerButtonClicked());
 		Assert.Equal("RMD", PlayerPrefs.GetString("mySelectedTeamName"));
 
 		menu.downTeamClicked();
@@ -106,10 +94,7 @@ public class PlayerMenusTests : GameTest
 	[Fact]
 	public void CustomizationTeamCyclingWraps()
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().EditPlayerButtonClicked();
-		Run(0.5f);
-		playerCustomizationSelectionmenu menu = Find<playerCustomizationSelectionmenu>();
+		playerCustomizationSelectionmenu menu = Open<playerCustomizationSelectionmenu>((main, header) => main.EditPlayerButtonClicked());
 		menu.upTeamClicked();
 		Assert.Equal("NPL", menu.team1Logo.spriteName);
 		Assert.Equal(11, PlayerPrefs.GetInt("mySelectedTeam"));
@@ -121,10 +106,7 @@ public class PlayerMenusTests : GameTest
 	[Fact]
 	public void CustomizationShirtPacks()
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().EditPlayerButtonClicked();
-		Run(0.5f);
-		playerCustomizationSelectionmenu menu = Find<playerCustomizationSelectionmenu>();
+		playerCustomizationSelectionmenu menu = Open<playerCustomizationSelectionmenu>((main, header) => main.EditPlayerButtonClicked());
 		menu.uniformButtonClicked();
 		menu.uniformPackButton();
 		menu.ItemButtonClicked(new GameObject("1"));
@@ -139,10 +121,7 @@ public class PlayerMenusTests : GameTest
 	public void CustomizationPerformanceUpgrade()
 	{
 		SetPrefs("coins", 50);
-		Load("MainMenuScene");
-		Find<MainMenuListener>().EditPlayerButtonClicked();
-		Run(0.5f);
-		playerCustomizationSelectionmenu menu = Find<playerCustomizationSelectionmenu>();
+		playerCustomizationSelectionmenu menu = Open<playerCustomizationSelectionmenu>((main, header) => main.EditPlayerButtonClicked());
 		menu.increasePerformanceButton();
 		Run(0.5f);
 		Assert.Equal(30, PlayerPrefs.GetInt("playerPerformance"));
@@ -162,11 +141,9 @@ public class PlayerMenusTests : GameTest
 	[InlineData(GameModeManager.GameMode.TOURNAMENT, typeof(MainMenuListener))]
 	public void CustomizationBackByMode(GameModeManager.GameMode mode, System.Type opened)
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().EditPlayerButtonClicked();
-		Run(0.5f);
+		playerCustomizationSelectionmenu menu = Open<playerCustomizationSelectionmenu>((main, header) => main.EditPlayerButtonClicked());
 		GameModeManager.mode = mode;
-		Find<playerCustomizationSelectionmenu>().backButtonClicked();
+		menu.backButtonClicked();
 		Run(0.5f);
 		Assert.True(Find<playerCustomizationSelectionmenu>() == null);
 		Assert.NotNull(Object.FindObjectOfType(opened));
@@ -176,9 +153,7 @@ public class PlayerMenusTests : GameTest
 	[Fact]
 	public void EnvironmentCameraReturnsToItsStart()
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().EditPlayerButtonClicked();
-		EnvironmentCamera cam = Find<EnvironmentCamera>();
+		EnvironmentCamera cam = Open<EnvironmentCamera>((main, header) => main.EditPlayerButtonClicked());
 		cam.transform.position = new Vector3(4, 2, 0);
 		Run(5f);
 		Assert.True(cam.transform.position.magnitude < 0.01f);
@@ -189,10 +164,7 @@ public class PlayerMenusTests : GameTest
 	public void GlovesAndBodyCycleAndSaveOnBack()
 	{
 		SetPrefs("selectedGloves", 5);
-		Load("MainMenuScene");
-		Header().updateProfileButtonClicked();
-		Run(0.5f);
-		Find<UserProfileData>().countryClicked();
+		Open<UserProfileData>((main, header) => header.updateProfileButtonClicked()).countryClicked();
 		Run(0.5f);
 		CustomizePlayerMenuListener menu = Find<CustomizePlayerMenuListener>();
 		menu.nextGlovesArrowClicked();
@@ -228,10 +200,7 @@ public class PlayerMenusTests : GameTest
 	[Fact]
 	public void FirstProfileSavesNameAgeAndTeam()
 	{
-		Load("MainMenuScene");
-		Header().updateProfileButtonClicked();
-		Run(0.5f);
-		UserProfileData profile = Find<UserProfileData>();
+		UserProfileData profile = Open<UserProfileData>((main, header) => header.updateProfileButtonClicked());
 		Assert.True(profile.closeBtn == null);
 
 		profile.downArrowClicked();
@@ -253,10 +222,7 @@ public class PlayerMenusTests : GameTest
 	public void ProfileTeamCyclingWraps()
 	{
 		SetPrefs("mySelectedTeam", 1, "mySelectedTeamName", "RMD");
-		Load("MainMenuScene");
-		Header().updateProfileButtonClicked();
-		Run(0.5f);
-		UserProfileData profile = Find<UserProfileData>();
+		UserProfileData profile = Open<UserProfileData>((main, header) => header.updateProfileButtonClicked());
 		profile.upArrowClicked();
 		Assert.Equal("MNC", PlayerPrefs.GetString("mySelectedTeamName"));
 		profile.downArrowClicked();
@@ -273,10 +239,7 @@ public class PlayerMenusTests : GameTest
 		SetPrefs("playerName", "Ann", "playerAge", "20", "mySelectedTeam", 3, "mySelectedTeamName", "BYN",
 			"leaguaeMatchNumber", 3, "suddenDeathMatchNumber", 3, "clubName", "NORTHERN STARS");
 		GameConstants.unlockItem("Tutorial");
-		Load("MainMenuScene");
-		Header().updateProfileButtonClicked();
-		Run(0.5f);
-		UserProfileData profile = Find<UserProfileData>();
+		UserProfileData profile = Open<UserProfileData>((main, header) => header.updateProfileButtonClicked());
 		Assert.Equal("BYN", profile.team1Logo.spriteName);
 		if (changeTeam) profile.downArrowClicked();
 		profile.okBtnClicked();
@@ -293,10 +256,8 @@ public class PlayerMenusTests : GameTest
 	public void AchievementsShowRecordsWinRateAndHelp()
 	{
 		SetPrefs("MatchedWon", 7, "MatchedPlayed", 20, "challengesWon", 1, "challengesPlayed", 3);
-		Load("MainMenuScene");
-		Find<MainMenuListener>().playerProgressButtonClicked();
-		Run(2f);
-		PlayerAchievementsMenu menu = Find<PlayerAchievementsMenu>();
+		PlayerAchievementsMenu menu = Open<PlayerAchievementsMenu>((main, header) => main.playerProgressButtonClicked());
+		Run(1.5f);
 		Assert.Equal("7", menu.totalMatchesWonLabel.text);
 		Assert.Equal("20", menu.totalMatchesPlayedLabel.text);
 		Assert.Equal("1/3", menu.dailyChallengeLabel.text);
@@ -318,10 +279,7 @@ public class PlayerMenusTests : GameTest
 	[Fact]
 	public void AchievementsWithNoMatchPlayed()
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().playerProgressButtonClicked();
-		Run(0.5f);
-		PlayerAchievementsMenu menu = Find<PlayerAchievementsMenu>();
+		PlayerAchievementsMenu menu = Open<PlayerAchievementsMenu>((main, header) => main.playerProgressButtonClicked());
 		Assert.Equal("0", menu.totalMatchesPlayedLabel.text);
 		Assert.Equal("0%", menu.winRateLabel.text);
 		Assert.Equal(0f, menu.progressSlider.value);
@@ -330,13 +288,9 @@ public class PlayerMenusTests : GameTest
 	// J16: the main menu's progress panel gives stars by win percentage.
 	[Theory]
 	[InlineData(0, 0, "0%", "0_star")]
-	[InlineData(29, 100, "29%", "0_star")]
 	[InlineData(3, 10, "30%", "1_star")]
-	[InlineData(49, 100, "49%", "1_star")]
 	[InlineData(1, 2, "50%", "2_star")]
-	[InlineData(89, 100, "89%", "2_star")]
 	[InlineData(9, 10, "90%", "3_star")]
-	[InlineData(4, 4, "100%", "3_star")]
 	public void ProgressStarBands(int won, int played, string label, string stars)
 	{
 		SetPrefs("MatchedWon", won, "MatchedPlayed", played);

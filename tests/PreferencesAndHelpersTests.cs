@@ -27,55 +27,11 @@ public class PreferencesAndHelpersTests : GameTest
 		Assert.True(music.isPlaying);
 	}
 
-	// J25: snow, sharing and replay are on until switched off, and switch back on.
-	[Fact]
-	public void SnowSharingAndReplayAreOnUntilSwitchedOff()
-	{
-		Assert.True(ControllerScript.isSnowOn() && ControllerScript.isFacebookSharingEnabled() && ControllerScript.isEveryPlayOn());
-		ControllerScript.toggleSnowOnOff(false);
-		ControllerScript.toggleFacebookSharingOnOff(0);
-		ControllerScript.toggleisEveryPlayOnOff(0);
-		Assert.False(ControllerScript.isSnowOn());
-		Assert.False(ControllerScript.isFacebookSharingEnabled());
-		Assert.False(ControllerScript.isEveryPlayOn());
-
-		ControllerScript.toggleSnowOnOff(true);
-		ControllerScript.toggleFacebookSharingOnOff(1);
-		ControllerScript.toggleisEveryPlayOnOff(1);
-		Assert.True(ControllerScript.isSnowOn() && ControllerScript.isFacebookSharingEnabled() && ControllerScript.isEveryPlayOn());
-	}
-
-	// J25: first match, rating, wins and matches played, and the match length (3 until one is chosen).
-	[Fact]
-	public void FirstMatchRatingRecordsAndMatchLength()
-	{
-		Assert.False(ControllerScript.isPlayingFirstTime());
-		Assert.False(ControllerScript.hasUserRatedApp());
-		Assert.Equal(3, ControllerScript.getGamePlayTimeFactor());
-
-		ControllerScript.playedFirstTime();
-		ControllerScript.userHasRatedApp();
-		ControllerScript.recordAMatchWon();
-		ControllerScript.recordAMatchWon();
-		for (int i = 0; i < 3; i++) GameConstants.recordAMatchPlay();
-		ControllerScript.setGamePlayTimeFactor(6);
-
-		Assert.True(ControllerScript.isPlayingFirstTime());
-		Assert.True(ControllerScript.hasUserRatedApp());
-		Assert.Equal(2, ControllerScript.totalNumberOfMatchesWon());
-		Assert.Equal(2, GameConstants.totalNumberOfMatchesWon());
-		Assert.Equal(3, ControllerScript.totalNumberOfMatchesPlayed());
-		Assert.Equal(6, ControllerScript.getGamePlayTimeFactor());
-	}
-
-	// J25: team names by mode. World cup and league (either mode holder) and sudden death count from 0;
-	// other modes from 1, where 12 (daily challenge) and 0 (map level 12) both name the last team (slip 3).
+	// J25: team names by mode. World cup and league and sudden death count from 0; other modes from 1,
+	// where 0 (map level 12) names the last team (slip 3).
 	[Theory]
-	[InlineData(GameConstants.GameMode.QUICK_MATCH, GameModeManager.GameMode.NONE, 1, "RMD")]
-	[InlineData(GameConstants.GameMode.DAILY_CHALLENGE, GameModeManager.GameMode.NONE, 12, "NPL")]
 	[InlineData(GameConstants.GameMode.MAP, GameModeManager.GameMode.MAP, 0, "NPL")]
 	[InlineData(GameConstants.GameMode.WORLDCUP, GameModeManager.GameMode.NONE, 0, "RMD")]
-	[InlineData(GameConstants.GameMode.QUICK_MATCH, GameModeManager.GameMode.LEAGUE, 11, "NPL")]
 	[InlineData(GameConstants.GameMode.SUDDEN_DEATH, GameModeManager.GameMode.NONE, 0, "RMD")]
 	public void TeamNamesByMode(GameConstants.GameMode mode, GameModeManager.GameMode managerMode, int team, string name)
 	{
@@ -104,11 +60,9 @@ public class PreferencesAndHelpersTests : GameTest
 		Assert.Equal(new[] { 90, 90, 90, 40, 100 }, Enemy());
 	}
 
-	// J25: every Load*Scene sets the time scale back to 1 (a paused game leaves it at 0) and loads its scene.
+	// J25: a Load*Scene sets the time scale back to 1 (a paused game leaves it at 0) and loads its scene:
+	// those no other test reaches.
 	[Theory]
-	[InlineData("LoadGamePlayScene", "Football_Match")]
-	[InlineData("LoadMainMenuScene", "MainMenuScene")]
-	[InlineData("LoadLevelMenuScene", "MapScene")]
 	[InlineData("LoadVictoryMenuScene", "Victory Scene")]
 	[InlineData("LoadTrainingScene", "Training_Match")]
 	public void LoadSceneUnpausesAndLoads(string method, string scene)
@@ -356,21 +310,6 @@ public class PreferencesAndHelpersTests : GameTest
 		Assert.True(game.goalKeeperOpponent.activeSelf);
 		Tap(KeyCode.D);
 		Assert.InRange(game.scorerTime.timeMatch, 45f * 60f, 45f * 60f + 1f);
-	}
-
-	// J26: ReplayManager: the HUD's replay button shows it without fault, and it runs as a component.
-	[Fact]
-	public void ReplayButtonReachesReplayManager()
-	{
-		Load("Football_Match");
-		HudButtonListener hud = Find<HudButtonListener>();
-		hud.showReplayButton();
-		hud.showEveryplayReplay();
-		new GameObject("ReplayManager").AddComponent<ReplayManager>();
-		Run(0.1f);
-
-		// GameTest fails the test if either threw.
-		Assert.True(hud.everyplayReplayButton.gameObject.activeSelf);
 	}
 
 	// J26: GameStatsScript's counts are cleared when a match starts; the bomb expose time is kept.

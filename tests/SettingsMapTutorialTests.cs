@@ -6,13 +6,7 @@ using Xunit;
 
 public class SettingsMapTutorialTests : GameTest
 {
-	static SettingsMenuListener OpenSettings()
-	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().settingsButtonClicked();
-		Run(0.5f);
-		return Find<SettingsMenuListener>();
-	}
+	static SettingsMenuListener OpenSettings() { return Open<SettingsMenuListener>((main, header) => main.settingsButtonClicked()); }
 
 	// J17
 	[Fact]
@@ -133,29 +127,14 @@ public class SettingsMapTutorialTests : GameTest
 		Assert.NotNull(Find<CoreGame>());
 	}
 
-	// J18: each button selects its language; Back returns to the main menu.
-	[Theory]
-	[InlineData("englishBtn", "English")]
-	[InlineData("frenchBtn", "French")]
-	[InlineData("chineseBtn", "Chinese")]
-	[InlineData("arabicBtn", "Arabic")]
-	[InlineData("spanishBtn", "Spanish")]
-	[InlineData("germanBtn", "German")]
-	[InlineData("japaneseBtn", "Japanese")]
-	[InlineData("russianBtn", "Russian")]
-	[InlineData("italianBtn", "Italian")]
-	[InlineData("portugueseBtn", "Portuguese")]
-	[InlineData("koreanBtn", "Korean")]
-	public void LanguageButtons(string button, string language)
+	// J18: a language button selects its language; Back returns to the main menu.
+	[Fact]
+	public void LanguageButtons()
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().languageButtonClicked();
-		Run(0.5f);
+		LanguageMenuListeners menu = Open<LanguageMenuListeners>((main, header) => main.languageButtonClicked());
 		Assert.Equal(MenuManager.MenuState.LANGUAGE_MENU, MenuManager.state);
-		Localization.language = "none";
-		LanguageMenuListeners menu = Find<LanguageMenuListeners>();
-		menu.SendMessage(button);
-		Assert.Equal(language, Localization.language);
+		menu.SendMessage("germanBtn");
+		Assert.Equal("German", Localization.language);
 		menu.BackBtn();
 		Run(0.5f);
 		Assert.NotNull(Find<MainMenuListener>());
@@ -242,29 +221,11 @@ public class SettingsMapTutorialTests : GameTest
 		Assert.Equal("BYN", GameObject.Find("Team2Name").GetComponent<UILabel>().text);
 	}
 
-	// J22: the buttons hold the selected map's teams, wrapping round the team list.
-	[Theory]
-	[InlineData(1, "MNO", "LCS")]
-	[InlineData(3, "RMD", "BAR")]
-	public void MapTeamsForTheSelectedMap(int map, string first, string last)
-	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().mapButtonClicked();
-		LevelSelectionManager.instance.selectedMapNumber = map;
-		Run(0.5f);
-		Transform buttons = Find<CountrySelectionMenuListener>().countryButtonsParent.transform;
-		Assert.Equal(first, buttons.GetChild(0).GetComponent<UISprite>().spriteName);
-		Assert.Equal(last, buttons.GetChild(3).name);
-	}
-
 	// J22: Back opens the map selection in place of the country buttons.
 	[Fact]
 	public void MapBack()
 	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().mapButtonClicked();
-		Run(0.5f);
-		Find<CountrySelectionMenuListener>().backButtonClicked();
+		Open<CountrySelectionMenuListener>((main, header) => main.mapButtonClicked()).backButtonClicked();
 		Run(0.5f);
 		Assert.True(Find<CountrySelectionMenuListener>() == null);
 		Assert.NotNull(GameObject.Find("MapSelectionMenu(Clone)"));

@@ -98,13 +98,7 @@ public class StartAndVersusTests : GameTest
 		Assert.Equal(shown == "challenge available", menu.dailyChallengeButton.GetComponent<BoxCollider>().enabled);
 	}
 
-	static SelectEnemyPlayerScript QuickMatchVersus()
-	{
-		Load("MainMenuScene");
-		Find<MainMenuListener>().quickStartButtonClicked();
-		Run(0.2f);
-		return Find<SelectEnemyPlayerScript>();
-	}
+	static SelectEnemyPlayerScript QuickMatchVersus() { return Open<SelectEnemyPlayerScript>((main, header) => main.quickStartButtonClicked()); }
 
 	// J3
 	[Fact]

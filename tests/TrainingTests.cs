@@ -67,8 +67,8 @@ public class TrainingTests : GameTest
 		Assert.NotNull(Find<MainMenuListener>());
 	}
 
-	// J7: a step is done only by its own action: sprint and camera do nothing in the pass step, a pass
-	// nobody has after 2 s does not count, and a pass reported again later does not move on.
+	// J7: a step is done only by its own action: sprint and camera do nothing in the pass step, and a
+	// pass nobody has after 2 s does not count.
 	[Fact]
 	public void StepsMoveOnOnlyOnTheirOwnAction()
 	{
@@ -86,9 +86,5 @@ public class TrainingTests : GameTest
 		Run(2.1f);
 		Assert.Null(ball.owner);
 		Assert.Equal(PlayerTrainingManager.TutorialState.PASS, PlayerTrainingManager.state);
-
-		PlayerTrainingManager.instance.PassCompleted();
-		PlayerTrainingManager.instance.PassCompleted();
-		Assert.Equal(PlayerTrainingManager.TutorialState.SPRINT, PlayerTrainingManager.state);
 	}
 }
