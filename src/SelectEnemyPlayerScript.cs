@@ -140,6 +140,7 @@ public class SelectEnemyPlayerScript : MonoBehaviour {
 			ControllerScript.team2 = playerNum;
 			team2Name.text = ControllerScript.getTeamNameInt(playerNum);
 		}
+		team2Flag.spriteName = team2Name.text;
 		
 		// This team's rank is shown as 9 whatever playerNum is.
 		if(team2Name.text=="URU"){

@@ -114,6 +114,7 @@ public class StartAndVersusTests : GameTest
 
 		versus.buttonUpClicked();
 		Assert.Equal("ATL", versus.team2Name.text);
+		Assert.Equal("ATL", versus.team2Flag.spriteName);
 		Assert.Equal("7", versus.RankLabel.text);
 		Assert.Equal("70", versus.playerPriceLabel.text);
 		versus.startMatchButtonClicked();
@@ -132,10 +133,12 @@ public class StartAndVersusTests : GameTest
 		versus.buttonDownClicked();
 		Assert.Equal(1, ControllerScript.team2);
 		Assert.Equal("RMD", versus.team2Name.text);
+		Assert.Equal("RMD", versus.team2Flag.spriteName);
 		Assert.Equal("400", versus.playerPriceLabel.text);
 		versus.buttonUpClicked();
 		Assert.Equal(8, ControllerScript.team2);
 		Assert.Equal("LCS", versus.team2Name.text);
+		Assert.Equal("LCS", versus.team2Flag.spriteName);
 		Assert.Equal("50", versus.playerPriceLabel.text);
 	}
 
@@ -154,12 +157,13 @@ public class StartAndVersusTests : GameTest
 		Assert.Equal(6, ControllerScript.getGamePlayTimeFactor());
 	}
 
-	// J3: the opponent named by mode (quick match rank 8, map level 12 wraps to the last club, knockout
-	// team2 indexes from 0), and Back by mode.
+	// J3: the opponent named and flagged by mode (quick match rank 8, map level 12 wraps to the last
+	// club, knockout and world cup team2 index from 0), and Back by mode.
 	[Theory]
 	[InlineData(GameConstants.GameMode.QUICK_MATCH, GameModeManager.GameMode.QUICK_MATCH, "LCS", "MainMenu")]
 	[InlineData(GameConstants.GameMode.MAP, GameModeManager.GameMode.MAP, "NPL", "MapScene")]
 	[InlineData(GameConstants.GameMode.SUDDEN_DEATH, GameModeManager.GameMode.SUDDEN_DEATH, "BAR", "SuddenDeathTournament")]
+	[InlineData(GameConstants.GameMode.WORLDCUP, GameModeManager.GameMode.WORLDCUP, "BAR", "wcGroupStage")]
 	public void VersusNamesTheOpponentAndGoesBackByMode(GameConstants.GameMode mode, GameModeManager.GameMode managerMode, string opponent, string back)
 	{
 		GameConstants.mode = mode;
@@ -170,6 +174,7 @@ public class StartAndVersusTests : GameTest
 		Load("MainMenuScene");
 		SelectEnemyPlayerScript versus = Find<SelectEnemyPlayerScript>();
 		Assert.Equal(opponent, versus.team2Name.text);
+		Assert.Equal(opponent, versus.team2Flag.spriteName);
 
 		versus.backButtonClicked();
 		Run(0.2f);
