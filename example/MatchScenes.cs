@@ -305,8 +305,8 @@ public static class MatchScenes
 		GameObject go = At(null, name, position, yaw);
 		go.tag = tag;
 		Animation animation = go.AddComponent<Animation>();
-		foreach (string clip in Clips) animation.AddClip(Clip(1.5f, WrapMode.Loop), clip);
-		for (int i = 0; i < OnceClips.Length; i++) animation.AddClip(Clip(OnceLengths[i], WrapMode.Once), OnceClips[i]);
+		foreach (string clip in Clips) animation.AddClip(Clip(clip, 1.5f, WrapMode.Loop), clip);
+		for (int i = 0; i < OnceClips.Length; i++) animation.AddClip(Clip(OnceClips[i], OnceLengths[i], WrapMode.Once), OnceClips[i]);
 		CapsuleCollider capsule = go.AddComponent<CapsuleCollider>();
 		capsule.center = new Vector3(0f, 1f, 0f);
 		capsule.height = 2f;
@@ -349,11 +349,16 @@ public static class MatchScenes
 		return keeper;
 	}
 
-	static AnimationClip Clip(float length, WrapMode wrap)
+	// One clip asset a name, shared by every player and kept across scenes, as Unity's are.
+	static readonly Dictionary<string, AnimationClip> clipAssets = new Dictionary<string, AnimationClip>();
+	static AnimationClip Clip(string name, float length, WrapMode wrap)
 	{
-		AnimationClip clip = new AnimationClip();
+		AnimationClip clip;
+		if (clipAssets.TryGetValue(name, out clip)) return clip;
+		clip = new AnimationClip();
 		clip.length = length;
 		clip.wrapMode = wrap;
+		clipAssets[name] = clip;
 		return clip;
 	}
 

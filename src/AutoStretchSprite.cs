@@ -43,10 +43,10 @@ public class AutoStretchSprite : MonoBehaviour {
 			// sprite can be stretched horizontally
 			if ((h2 / w1) > (h1 / w2)) {
 				scale.x = h2 / w1;
-				scale.y = scale.x * aspect.y;
+				scale.y = scale.x;
 			} else { // sprite can be stretched vertically
 				scale.y = h1 / w2;
-				scale.x = scale.y * aspect.x;
+				scale.x = scale.y;
 			}
 		} else {
 			// Without aspect, each axis is stretched on its own to match the screen exactly.

@@ -810,7 +810,9 @@ public class CoreGame : MonoBehaviour
 
                 case InGameState.CORNER_DOING_2:
 
-                    sphere.gameObject.transform.position = new Vector3(sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
+                    // The ball is held at the corner height only until the kick releases it.
+                    if (sphere.BallRigidbody.isKinematic)
+                        sphere.gameObject.transform.position = new Vector3(sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
 
                     // The ball is released at 40 % of the pass animation so it leaves the foot in
                     // sync with the kick. Checking isKinematic makes the force apply only once,
@@ -895,9 +897,8 @@ public class CoreGame : MonoBehaviour
                 break;
             case InGameState.GOAL_KICK_RUNNING:
 
-                // The keeper is pushed 1 unit backwards every frame during the run-up, so the
-                // distance covered depends on the frame rate.
-                goalKeeper.transform.position -= goalKeeper.transform.forward * 1f;
+                // The keeper walks backwards at 2 units per second during the run-up.
+                goalKeeper.transform.position -= goalKeeper.transform.forward * Time.deltaTime * 2f;
 
                 // The kick starts once the walk parameter has dropped to 0 and the run-up has
                 // passed 22 % of its clip.

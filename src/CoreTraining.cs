@@ -103,6 +103,7 @@ public class CoreTraining : MonoBehaviour
 	public Vector3 positionSide;
 	private float timeToSaqueopponent=0.1f;
 	private float timeToCornerKick=0.1f;
+	private float timeToSaqueopponentCorner = 2.1f;
 
 	public CoreGame inGame;
 	public Player passer;
@@ -287,12 +288,15 @@ public class CoreTraining : MonoBehaviour
 				candidateToThrowIn.transform.position = new Vector3 (cornerSource.position.x, candidateToThrowIn.transform.position.y, cornerSource.position.z);
 
 				// An own-team taker is kept out of selection for 1 second. Every other taker is
-				// turned to face the centre before the stick offset is added.
+				// turned to face the centre before the stick offset is added. The corner is counted
+				// once, here, for the side taking it.
 				if (whoLastTouched.tag == "PlayerTeam1" && GameModeManager.mode != GameModeManager.GameMode.TRAINING) {
 					candidateToThrowIn.GetComponent<Player> ().temporallyUnselectable = true;
 					candidateToThrowIn.GetComponent<Player> ().timeToBeSelectable = 1.0f;
+					GameStatsScript.otherTeamCorner++;
 				} else {
 					candidateToThrowIn.transform.LookAt (center);
+					GameStatsScript.ownTeamCorner++;
 				}
 
 				// The horizontal input turns the taker by 10 degrees per unit of fHorizontal.
@@ -306,7 +310,7 @@ public class CoreTraining : MonoBehaviour
 				// CORNER_CHASING.
 				target_throw_in = candidateToThrowIn.transform.position + candidateToThrowIn.transform.forward;
 				// Keep the ball at height 0.18 at the corner spot. Every corner state sets this
-				// height again each frame.
+				// height again each frame until the kick releases the ball.
 				sphere.gameObject.transform.position = new Vector3 (sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
 				target_throw_in_z_value = target_throw_in.x;
 				candidateToThrowIn.GetComponent<Animation> ().Play ("rest1");
@@ -322,7 +326,6 @@ public class CoreTraining : MonoBehaviour
 				if (whoLastTouched.tag != "PlayerTeam1" && GameModeManager.mode != GameModeManager.GameMode.TRAINING) {
 					passButtonHUDLabel.text = "CORNER";
 					sphere.gameObject.transform.position = new Vector3 (sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
-					GameStatsScript.ownTeamCorner++;
 					target_throw_in += Camera.main.transform.right * (sphere.fHorizontal / 10);
 
 					if (sphere.bPassButton) {
@@ -330,7 +333,12 @@ public class CoreTraining : MonoBehaviour
 					}
 				} else {
 					sphere.gameObject.transform.position = new Vector3 (sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
-					GameStatsScript.otherTeamCorner++;
+					// The other taker waits 2.1 s, then the timer is refilled for the next corner.
+					timeToSaqueopponentCorner -= Time.deltaTime;
+					if (timeToSaqueopponentCorner < 0) {
+						timeToSaqueopponentCorner = 2.1f;
+						state = InGameState.CORNER_DOING;
+					}
 				}
 				break;
 
@@ -346,7 +354,9 @@ public class CoreTraining : MonoBehaviour
 				break;
 
 			case InGameState.CORNER_DOING_2:
-				sphere.gameObject.transform.position = new Vector3 (sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
+				// The ball is held at the corner height only until the kick releases it.
+				if (sphere.gameObject.GetComponent<Rigidbody> ().isKinematic)
+					sphere.gameObject.transform.position = new Vector3 (sphere.gameObject.transform.position.x, 0.18f, sphere.gameObject.transform.position.z);
 
 				// Release and kick the ball once 40% of the "pass" animation has played. Checking
 				// isKinematic makes the force apply only once, because the first kick clears that

@@ -90,7 +90,7 @@ public class CustomizePlayerMenuListener : MonoBehaviour {
 	
 	//backButtonClicked on team screen, display climb page
 	public void backButtonClicked(){
-		// Choices are saved only when leaving through the back button.
+		// Choices are saved when leaving through the back or the next button.
 		GameConstants.setSelectedBody (selectedBodyNumber);
 		GameConstants.setSelectedGloves (selectedGlovesNumber);
 		
@@ -107,6 +107,8 @@ public class CustomizePlayerMenuListener : MonoBehaviour {
 	
 	//when next button is clicked
 	public void nextButtonClicked(){
+		GameConstants.setSelectedBody (selectedBodyNumber);
+		GameConstants.setSelectedGloves (selectedGlovesNumber);
 
 		//chekcing what mode is selected
 		if(GameConstants.mode==GameConstants.GameMode.CLASSIC)

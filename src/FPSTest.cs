@@ -37,9 +37,9 @@ public class FPSTest : MonoBehaviour {
 			//CHECK FPS VALUE
 			if(fpsRate<30f)
 			{
-				// Low-rate time grows by only one frame's delta per interval, not by the interval
-				// length, so passing 2 needs many consecutive low readings.
-				totalTime+=Time.deltaTime;
+				// Low-rate time grows by the interval's length, so more than 2 s of low readings
+				// run the check.
+				totalTime+=updateInterval;
 				if(totalTime>2f)
 				{
 					checkFPSforEveryPlay();

@@ -119,8 +119,7 @@ public class MainMenuListener : MonoBehaviour
         else
         {
             // The handler stays subscribed until the dialog confirms; both branches of
-            // KOUnlockMethodCalled remove it, so a cancelled dialog leaves it attached and opening
-            // again adds a second one.
+            // KOUnlockMethodCalled remove it, and the dialog's close button clears it.
             MatchFeeDialogListener.AlertDialogConfirmButtonClicked += KOUnlockMethodCalled;
             MatchFeeDialogListener.descriptionText = "" + GameConstants.suddenDeathTournamentEntryFees;
             MatchFeeDialogListener.winningPrizeValue = "" + GameConstants.coinsToWinSuddenDeathTournament;

@@ -244,18 +244,16 @@ public class Player : MonoBehaviour
         eventTackle.time = .5f;
         eventTackle.functionName = "_eventTackle";
 
-        // AddEvent adds the event to the shared clip asset, so each Player's Start registers
-        // another copy on the same clip. The event handlers therefore check Ball.owner before
-        // doing anything, which makes the repeated calls harmless after the first one releases the
-        // ball.
-        GetComponent<Animation>()["tackle"].clip.AddEvent(eventTackle);
+        // The events go on the shared clip asset, which every Player and every later scene
+        // reuses, so each is added only once (AddEventOnce).
+        AddEventOnce(GetComponent<Animation>()["tackle"].clip, eventTackle);
 
         GetComponent<Animation>()["shoot"].speed = 1.5f;
 
         AnimationEvent eventShoot1 = new AnimationEvent();
         eventShoot1.time = .4f;
         eventShoot1.functionName = "_eventShoot";
-        GetComponent<Animation>()["shoot"].clip.AddEvent(eventShoot1);
+        AddEventOnce(GetComponent<Animation>()["shoot"].clip, eventShoot1);
 
         // This overrides the 1.5 speed set above, so "shoot" plays at 3x. The events at 0.4 s and
         // 1.3 s are in clip time, so speed does not move them.
@@ -263,32 +261,43 @@ public class Player : MonoBehaviour
         AnimationEvent eventShoot2 = new AnimationEvent();
         eventShoot2.time = 1.3f;
         eventShoot2.functionName = "_eventShoot";
-        GetComponent<Animation>()["shoot"].clip.AddEvent(eventShoot2);
+        AddEventOnce(GetComponent<Animation>()["shoot"].clip, eventShoot2);
 
         // This overrides the 2.8 speed set earlier.
         GetComponent<Animation>()["pass"].speed = 2f;
         AnimationEvent eventPass = new AnimationEvent();
         eventPass.time = .5f;
         eventPass.functionName = "_eventPass";
-        GetComponent<Animation>()["pass"].clip.AddEvent(eventPass);
+        AddEventOnce(GetComponent<Animation>()["pass"].clip, eventPass);
 
         GetComponent<Animation>()["PowerShoot"].speed = 1f;
         AnimationEvent eventPowerShoot = new AnimationEvent();
         eventPowerShoot.time = .7f;
         eventPowerShoot.functionName = "_eventShoot";
-        GetComponent<Animation>()["PowerShoot"].clip.AddEvent(eventPowerShoot);
+        AddEventOnce(GetComponent<Animation>()["PowerShoot"].clip, eventPowerShoot);
 
         GetComponent<Animation>()["throw"].speed = 1f;
         AnimationEvent eventThrow = new AnimationEvent();
         eventThrow.time = .8f;
         eventThrow.functionName = "_eventThrow";
-        GetComponent<Animation>()["throw"].clip.AddEvent(eventThrow);
+        AddEventOnce(GetComponent<Animation>()["throw"].clip, eventThrow);
 
         playRestAnimation();
 
         // Kept as a combined world orientation of the head. Nothing in this file reads it.
         initialRotation = transform.rotation * headTransform.rotation;
     }
+
+    void AddEventOnce(AnimationClip clip, AnimationEvent animationEvent)
+    {
+        foreach (AnimationEvent added in clip.events)
+        {
+            if (added.functionName == animationEvent.functionName && added.time == animationEvent.time)
+                return;
+        }
+        clip.AddEvent(animationEvent);
+    }
+
     /// <summary>
     /// Called by the "pass" clip event. It only acts if this player still owns the ball, because a
     /// tackle or collision may have taken it during the wind-up.
@@ -1083,13 +1092,14 @@ public class Player : MonoBehaviour
                 break;
             case Player_State.KICK_OFFER:
                 playRestAnimation();
-                // Human kick-off starts on any button. The computer waits 3 seconds, but a new
-                // coroutine starts every frame until the first one completes, and the flag is
-                // never reset afterwards.
+                // Human kick-off starts on any button. The computer waits 3 seconds (a new
+                // coroutine starts every frame until the first one completes); the flag is reset
+                // when it kicks off, so the next kick-off waits again.
                 if (Ball.bPassButton || Ball.bShootButton ||
                     (gameObject.tag == "OponentTeam" && isWaitFor3SecondsComplete))
                 {
                     UpdateGameStatsPassValues();
+                    isWaitFor3SecondsComplete = false;
                     GetComponent<Animation>().Play("pass");
                     timeToBeSelectable = 2f;
                     state = Player_State.PASSING;
@@ -1537,8 +1547,8 @@ public class Player : MonoBehaviour
     }
     private void PlayCelebrationAnimation()
     {
-        // The first celebration is random. Every later call uses "celeb_4" while winAnimation
-        // still changes randomly, so the waiting check watches a clip that may not be playing.
+        // The first celebration is random. Every later call plays "celeb_4", and winAnimation
+        // names it, so the waiting check watches the clip that plays.
         string[] animClips = { "celeb_1", "celeb_2", "celeb_3", "celeb_4" };
         winAnimation = animClips[Random.Range(0, animClips.Length)];
 
@@ -1549,6 +1559,7 @@ public class Player : MonoBehaviour
         }
         else
         {
+            winAnimation = "celeb_4";
             GetComponent<Animation>().CrossFade("celeb_4");
         }
     }

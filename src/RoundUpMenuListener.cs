@@ -104,6 +104,7 @@ public class RoundUpMenuListener : MonoBehaviour {
 		else {
 			currentRoundLabel.text ="summary";
 			currentRoundLabel.GetComponent<UILocalize>().key = currentRoundLabel.text;
+			Localization.LoadAndSelect(Localization.language);
 			iTween.ScaleFrom (oTotalGoals.gameObject, iTween.Hash ("x", 0.8f, "y", 0.8f, "Time", 0.5f, "ignoretimescale", true, "isLocal", true, "EaseType", "easeOutBounce", "looptype", "pingpong"));			
 			iTween.ScaleFrom (totalGoals.gameObject, iTween.Hash ("x", 0.8f, "y", 0.8f, "Time", 0.5f, "ignoretimescale", true, "isLocal", true, "EaseType", "easeOutBounce", "looptype", "pingpong"));
 			GameObject uiObject = GameObject.FindGameObjectWithTag ("UI");

@@ -60,8 +60,8 @@ public class TournamentMatchEndMenuManager : MonoBehaviour {
 	
 	public void QuitMatchButtonClicked () {
 		Time.timeScale = 1;
-		// The quit check uses the sudden-death counters.
-		if(GameConstants.suddenDeathMatchNumber == GameConstants.suddenDeathTotalMatches-1){
+		// After the last match the tournament ends without asking, as Start's check finds it.
+		if(GameModeManager.tournamentMatchNumber == GameModeManager.tournamentTotalMatches -1){
 			QuitTournament();		
 		}else{
 			AlertDialogManager.AlertDialogConfirmButtonClicked += new AlertDialogManager.OnClickEvent (AlertDialogConfirmButtonClicked);

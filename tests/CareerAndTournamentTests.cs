@@ -246,7 +246,8 @@ public class CareerAndTournamentTests : GameTest
 	}
 
 	// J10: the next-match button stays only after a win that is not the last match, and leads to the
-	// next match against the team drawn for it; quitting ends the bracket's tournament.
+	// next match against the team drawn for it; quitting ends the bracket's tournament, asking first
+	// unless the final is over.
 	[Theory]
 	[InlineData(GameConstants.Winner.PLAYER, 1, true)]
 	[InlineData(GameConstants.Winner.AI, 1, false)]
@@ -273,7 +274,8 @@ public class CareerAndTournamentTests : GameTest
 		{
 			end.QuitMatchButtonClicked();
 			Run(0.2f);
-			Find<AlertDialogManager>().okButtonClicked();
+			Assert.Equal(match != 2, Find<AlertDialogManager>() != null);
+			if (match != 2) Find<AlertDialogManager>().okButtonClicked();
 			Assert.Equal(0, GameModeManager.tournamentMatchNumber);
 			Assert.Empty(GameModeManager.tornamentPlayingTeams);
 			return;

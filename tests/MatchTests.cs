@@ -380,6 +380,8 @@ public class MatchTests : GameTest
 			Play(0.02f);
 			Assert.Equal(end * 44.5f, ball.transform.position.z, 2);
 			Assert.True(PlayUntil(() => game.GetState() == CoreGame.InGameState.GOAL_KICK_KICKING, 1f));
+			// The run-up walks the keeper back a little, whatever the frame rate.
+			Assert.True(Vector3.Distance(keeper.transform.position, game.goal_kick.position) < 1f);
 			Assert.True(PlayUntil(() => !ball.BallRigidbody.isKinematic, 2f));
 			Play(0.1f);
 			Assert.True(ball.BallRigidbody.velocity.z * end < -20f);
@@ -402,6 +404,8 @@ public class MatchTests : GameTest
 		Assert.True(PlayUntil(() => game.GetState() == CoreGame.InGameState.THROW_IN_CHASING, 0.3f));
 		GameObject thrower = game.candidateToThrowIn;
 		Assert.Equal(taker, thrower.tag);
+		// Every player shares the clip, and its release event is on it once.
+		Assert.Single(thrower.GetComponent<Animation>()["throw"].clip.events);
 		Assert.Equal(side * 29.9f, thrower.transform.position.x, 1);
 		Assert.True(PlayUntil(() => thrower.GetComponent<Animation>().IsPlaying("throw"), 0.5f));
 		Assert.True(PlayUntil(() => game.GetState() == CoreGame.InGameState.PLAYING, 3f));

@@ -159,7 +159,7 @@ public class PlayerMenusTests : GameTest
 		Assert.True(cam.transform.position.magnitude < 0.01f);
 	}
 
-	// J14: gloves and body cycle 1..5 both ways and are saved only on Back.
+	// J14: gloves and body cycle 1..5 both ways and are saved on leaving, not before.
 	[Fact]
 	public void GlovesAndBodyCycleAndSaveOnBack()
 	{
@@ -180,7 +180,7 @@ public class PlayerMenusTests : GameTest
 		Assert.NotNull(Find<CustomizePlayerMenuListener>());
 	}
 
-	// J14: Next opens the menu of the mode.
+	// J14: Next saves the choices and opens the menu of the mode.
 	[Theory]
 	[InlineData(GameConstants.GameMode.CLASSIC, typeof(SelectEnemyPlayerScript))]
 	[InlineData(GameConstants.GameMode.SUDDEN_DEATH, typeof(TorunamentLevelsMenuManager))]
@@ -190,8 +190,10 @@ public class PlayerMenusTests : GameTest
 		GameConstants.mode = mode;
 		Object.Instantiate(Resources.Load("Menus/TeamSelectMenu"));
 		Run(0.5f);
+		Find<CustomizePlayerMenuListener>().nextGlovesArrowClicked();
 		Find<CustomizePlayerMenuListener>().nextButtonClicked();
 		Run(0.5f);
+		Assert.Equal(2, GameConstants.getSelectedGloves());
 		Assert.True(Find<CustomizePlayerMenuListener>() == null);
 		Assert.NotNull(Object.FindObjectOfType(opened));
 	}

@@ -113,10 +113,10 @@ public class PreferencesAndHelpersTests : GameTest
 	}
 
 	// J26: AutoStretchSprite fills the orthographic screen (17.78 x 10 units at 1280 x 720): keeping the
-	// aspect it covers the whole screen, else each axis matches the screen.
+	// aspect it covers the whole screen at one scale on both axes, else each axis matches the screen.
 	[Theory]
-	[InlineData(400, 200, true, 10f, 5f)]
-	[InlineData(200, 400, true, 8.889f, 17.778f)]
+	[InlineData(400, 200, true, 5f, 5f)]
+	[InlineData(200, 400, true, 8.889f, 8.889f)]
 	[InlineData(400, 200, false, 4.444f, 5f)]
 	public void AutoStretchSpriteFillsTheScreen(int width, int height, bool keepAspect, float x, float y)
 	{
