@@ -37,9 +37,7 @@ public class AutoStretchSprite : MonoBehaviour {
 				
 		Vector3 scale = new Vector3 (1, 1, 1);
 		if (keepAspect) {
-			// Aspect ratio of image
-			Vector2 aspect = new Vector2 ((float)w1 / (float)w2, (float)w2 / (float)w1);
-			
+			// One scale on both axes keeps the image's aspect ratio.
 			// sprite can be stretched horizontally
 			if ((h2 / w1) > (h1 / w2)) {
 				scale.x = h2 / w1;
