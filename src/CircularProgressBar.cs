@@ -14,7 +14,7 @@ public class CircularProgressBar : MonoBehaviour {
 	void Update () {
         
         // The fill is copied every frame, so the green child always matches the parent.
-        child.fillAmount = (float)parent.fillAmount;
+        child.fillAmount = parent.fillAmount;
 		
 	}
 }

@@ -122,7 +122,7 @@ public class ControllerScript : MonoBehaviour {
 	
 	//*function tells whether sound is enabled or not
 	public static bool isSoundOn(){
-		return (PlayerPrefs.GetInt ("soundEnabled", 1) == (int)1);
+		return (PlayerPrefs.GetInt ("soundEnabled", 1) == 1);
 	}
 	
 	//*function toggles snow on of off
@@ -139,18 +139,18 @@ public class ControllerScript : MonoBehaviour {
 	
 	//*function tells whether snow is enabled or not
 	public static bool isSnowOn(){
-		return (PlayerPrefs.GetInt ("snowEnabled", 1) == (int)1);
+		return (PlayerPrefs.GetInt ("snowEnabled", 1) == 1);
 	}
 	
 	//*function tells whether first match has been played or not
 	public static bool isPlayingFirstTime(){
 		// Defaults to false until playedFirstTime stores 1 after the first match.
-		return (PlayerPrefs.GetInt ("FirstMatch", (int)0)==(int)1);
+		return (PlayerPrefs.GetInt ("FirstMatch", 0)==1);
 	}
 	
 	//*function returns whether user has rated app or not
 	public static bool hasUserRatedApp(){
-		return (PlayerPrefs.GetInt ("isAppRate", (int)0)==(int)1);
+		return (PlayerPrefs.GetInt ("isAppRate", 0)==1);
 	}
 	
 	//*function user has rated app
@@ -342,7 +342,7 @@ public class ControllerScript : MonoBehaviour {
 	
 	//*function tells whether every play is saved or not 
 	public static bool isEveryPlayOn(){
-		return (PlayerPrefs.GetInt ("isEveryPlayOn", (int)1)==(int)1);
+		return (PlayerPrefs.GetInt ("isEveryPlayOn", 1)==1);
 	}
 	
 	//*function toggles every play on or off

@@ -1214,8 +1214,7 @@ public class CoreGame : MonoBehaviour
             _j++;
         }
 		
-        Texture t = new Texture();
-        t = Resources.Load("Textures/Numbers/"+number) as Texture2D;               // number texture
+        Texture t = Resources.Load("Textures/Numbers/"+number) as Texture2D;               // number texture
         Material[] materials = _player.GetComponentInChildren<SkinnedMeshRenderer>().materials;
         int i = 0;
 
@@ -1351,8 +1350,7 @@ public class CoreGame : MonoBehaviour
     {
         if( i != 0 )
         {
-            Texture t = new Texture();
-            t = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
+            Texture t = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
 
             Material[] materials = playersLocal[i-1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
             int _i = 0;
@@ -1376,8 +1374,7 @@ public class CoreGame : MonoBehaviour
     {
         if( i != 0 )
         {
-            Texture t = new Texture();
-            t = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
+            Texture t = Resources.Load("Textures/Numbers/" + skin) as Texture2D;
 
             Material[] materials = playersVisit[i - 1].gameObject.GetComponentInChildren<SkinnedMeshRenderer>().materials;
             int _i = 0;
@@ -1659,9 +1656,9 @@ public class CoreGame : MonoBehaviour
         goalPosition1.transform.position = goalPosition2.transform.position;
         goalPosition2.transform.position = tempGoalPosition;
 
-        Vector3 tempGoalAngle = new Vector3(goalPosition1.transform.eulerAngles.x, goalPosition1.transform.eulerAngles.y, goalPosition1.transform.eulerAngles.z);
-        goalPosition1.transform.eulerAngles = new Vector3(goalPosition2.transform.eulerAngles.x, goalPosition2.transform.eulerAngles.y, goalPosition2.transform.eulerAngles.z);
-        goalPosition2.transform.eulerAngles = new Vector3(tempGoalAngle.x, tempGoalAngle.y, tempGoalAngle.z);
+        Vector3 tempGoalAngle = goalPosition1.transform.eulerAngles;
+        goalPosition1.transform.eulerAngles = goalPosition2.transform.eulerAngles;
+        goalPosition2.transform.eulerAngles = tempGoalAngle;
 
         Vector3 tempArea = areaTrigger1.transform.position;
         areaTrigger1.transform.position = areaTrigger2.transform.position;
@@ -1716,10 +1713,6 @@ public class CoreGame : MonoBehaviour
             colorsTeam[_j] = new Color(red / 255.0f, green / 255.0f, blue / 255.0f);
             _j++;
         }
-
-
-        Texture t = new Texture();
-        int i = 0;
     }
 
     /// <summary>

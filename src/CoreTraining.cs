@@ -643,8 +643,7 @@ public class CoreTraining : MonoBehaviour
 				i++;					
 			}			
 			
-			Texture numberPlayer=new Texture();
-			numberPlayer=(Texture2D)Resources.Load("Textures/Numbers/"+number,typeof(Texture));
+			Texture numberPlayer=(Texture2D)Resources.Load("Textures/Numbers/"+number,typeof(Texture));
 			
 			Material[] arrayMaterials = _player.GetComponentInChildren<SkinnedMeshRenderer> ().materials;
 		
@@ -785,9 +784,8 @@ public class CoreTraining : MonoBehaviour
 	{
 
 		if (i != 0) {
-			Texture numberPlayer=new Texture();
 			// The number texture is looked up by the entry's "skin" value.
-			numberPlayer=(Texture2D)Resources.Load("Textures/Numbers/"+skin,typeof(Texture));
+			Texture numberPlayer=(Texture2D)Resources.Load("Textures/Numbers/"+skin,typeof(Texture));
 			
 			Material[] arrayMaterials = playersLocal[i-1].gameObject.GetComponentInChildren<SkinnedMeshRenderer> ().materials;
 			
@@ -821,8 +819,7 @@ public class CoreTraining : MonoBehaviour
 	private void ChooseopponentSingle (int i, string name, string skin, string type, ref GameObject player)
 	{
 		if (i != 0) {
-			Texture numberPlayer=new Texture();
-			numberPlayer=(Texture2D)Resources.Load("Textures/Numbers/"+skin,typeof(Texture));
+			Texture numberPlayer=(Texture2D)Resources.Load("Textures/Numbers/"+skin,typeof(Texture));
 			
 			Material[] arrayMaterials = playersVisit[i-1].gameObject.GetComponentInChildren<SkinnedMeshRenderer> ().materials;
 			
@@ -959,8 +956,8 @@ public class CoreTraining : MonoBehaviour
 		goalPosition2.transform.position = tempPosition;
 		// Copy the euler angles before overwriting goalPosition1, so the swap keeps both
 		// rotations.
-		Vector3 tempRotation = new Vector3(goalPosition1.transform.eulerAngles.x,goalPosition1.transform.eulerAngles.y, goalPosition1.transform.eulerAngles.z);
-		goalPosition1.transform.eulerAngles = new Vector3(goalPosition2.transform.eulerAngles.x,goalPosition2.transform.eulerAngles.y, goalPosition2.transform.eulerAngles.z);
+		Vector3 tempRotation = goalPosition1.transform.eulerAngles;
+		goalPosition1.transform.eulerAngles = goalPosition2.transform.eulerAngles;
 		goalPosition2.transform.eulerAngles = tempRotation;
 		
 		//reset the opponent goal trigger area
@@ -1003,8 +1000,6 @@ public class CoreTraining : MonoBehaviour
 					
 		}			
 		
-		Texture numberPlayer=new Texture();	
-		int j=0;
 	}
 
 	public void PlayHalfTimeAnimation()

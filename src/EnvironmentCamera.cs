@@ -24,7 +24,7 @@ public class EnvironmentCamera : MonoBehaviour {
 			float wantedRotationAngle = target.eulerAngles.y;
 			float wantedHeight = target.position.y + height;
 			
-			Vector3 initialPosition = new Vector3( transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
+			Vector3 initialPosition = transform.eulerAngles;
 			
 			// Damp the height
 			float currentHeight = transform.position.y;
@@ -53,7 +53,7 @@ public class EnvironmentCamera : MonoBehaviour {
 	}
 	void Start(){
 		initialCameraPosition = gameObject.transform.position;
-		initialCameraAngles = new Vector3( transform.eulerAngles.x, transform.eulerAngles.y, transform.eulerAngles.z);
+		initialCameraAngles = transform.eulerAngles;
 	}
 
 	void Update () {

@@ -39,7 +39,7 @@ public GameObject powerButton;
 private Camera_Script cameraScript;
 
 void Awake (){
-	cameraScript = ((Camera) Camera.main).GetComponent<Camera_Script> ();
+	cameraScript = Camera.main.GetComponent<Camera_Script> ();
 }
 
 public void skipCelebrationState(){
@@ -147,7 +147,7 @@ void Start ()
 	if(GameModeManager.mode != GameModeManager.GameMode.TRAINING){
 		this.team2flag.spriteName  = ControllerScript.getTeamNameInt(ControllerScript.team2);
 		this.team1flag.spriteName  = ControllerScript.team1Name;
-		coreGame = (Camera.main.GetComponent<CoreGame>() as CoreGame);
+		coreGame = Camera.main.GetComponent<CoreGame>();
 	}
 }
 

@@ -102,7 +102,7 @@ public class Player : MonoBehaviour
     private float periodTimeToFinishWaitForPass = 3.0f;
     private float timeToFinishWaitForPass = 1.5f;
     private float periodTimeToWaitStole = 3.0f;
-    private float timeToChangeOwnerAgain = 2.0f;
+    private float timeToChangeOwnerAgain = TIME_TO_CHANGE_OWNER_ALLOWED;
 
     public void SetState(Player_State _state)
     {
@@ -327,7 +327,7 @@ public class Player : MonoBehaviour
                         // Only teammates with positive local z (ahead of the passer) qualify.
                         // Among those, the one with the smallest angle to the facing direction
                         // wins.
-                        Vector3 vectorTo = transform.InverseTransformPoint(new Vector3(wing.transform.position.x, wing.transform.position.y, wing.transform.position.z));
+                        Vector3 vectorTo = transform.InverseTransformPoint(wing.transform.position);
                         float AngleTo = Vector3.Angle(transform.forward, (wing.transform.position - transform.position));
                         if (vectorTo.z > 0f && AngleTo < bestWingScore)
                         {
@@ -346,7 +346,7 @@ public class Player : MonoBehaviour
                 {
                     if (wing != this.gameObject)
                     {
-                        Vector3 vectorTo = transform.InverseTransformPoint(new Vector3(wing.transform.position.x, wing.transform.position.y, wing.transform.position.z));
+                        Vector3 vectorTo = transform.InverseTransformPoint(wing.transform.position);
                         float AngleTo = Vector3.Angle(transform.forward, (wing.transform.position - transform.position));
                         if (vectorTo.z > 0f && AngleTo < bestWingScore)
                         {
@@ -888,15 +888,15 @@ public class Player : MonoBehaviour
         Vector3 ball = Ball.transform.position;
         Vector3 dirBallWing = (ball - transform.position).normalized;
         Vector3 actualPos = initialPosition + (dirBallWing * maxDistanceFromPosition);
-        Vector3 playerPos = new Vector3(actualPos.x, actualPos.y, actualPos.z);
+        Vector3 playerPos = actualPos;
 
         if (distBall > 5)
         {
-            playerPos = transform.InverseTransformPoint(new Vector3(actualPos.x, actualPos.y, actualPos.z));
+            playerPos = transform.InverseTransformPoint(actualPos);
         }
         else if (distBall > 2 && distBall < 5)
         {
-            playerPos = transform.InverseTransformPoint(new Vector3(transform.position.x, transform.position.y, transform.position.z));
+            playerPos = transform.InverseTransformPoint(transform.position);
         }
         else if (distBall < 2)
         {
@@ -1173,8 +1173,7 @@ public class Player : MonoBehaviour
                 currentAcceleration = currentAcceleration + accelerationValue * Time.deltaTime;
                 SelectWalkOrPlay(currentAcceleration);
 
-                Vector3 origin = transform.InverseTransformPoint(new Vector3(initialPosition.x, initialPosition.y,
-                                                                 initialPosition.z));
+                Vector3 origin = transform.InverseTransformPoint(initialPosition);
 
                 TurnControlPlayer(initialPosition);
                 transform.position += transform.forward * 1f * Time.deltaTime * Speed * currentAcceleration;
