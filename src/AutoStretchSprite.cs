@@ -26,30 +26,30 @@ public class AutoStretchSprite : MonoBehaviour {
 		transform.localScale = new Vector3(1,1,1);
 		
 		// determine sprite width and height
-		float w1 = sr.sprite.bounds.size.x;
-		float w2 = sr.sprite.bounds.size.y;
+		float spriteWidth = sr.sprite.bounds.size.x;
+		float spriteHeight = sr.sprite.bounds.size.y;
 		
 		// determine screen width and height
-		float h1 = Camera.main.orthographicSize * 2.0f;
-		// Screen width in world units, e.g. orthographicSize 5 at 1920x1080 gives h1 = 10 and h2 ≈
-		// 17.78.
-		float h2 = (h1 / Screen.height) * Screen.width;
+		float screenHeight = Camera.main.orthographicSize * 2.0f;
+		// Screen width in world units, e.g. orthographicSize 5 at 1920x1080 gives screenHeight = 10
+		// and screenWidth ≈ 17.78.
+		float screenWidth = (screenHeight / Screen.height) * Screen.width;
 				
 		Vector3 scale = new Vector3 (1, 1, 1);
 		if (keepAspect) {
 			// One scale on both axes keeps the image's aspect ratio.
 			// sprite can be stretched horizontally
-			if ((h2 / w1) > (h1 / w2)) {
-				scale.x = h2 / w1;
+			if ((screenWidth / spriteWidth) > (screenHeight / spriteHeight)) {
+				scale.x = screenWidth / spriteWidth;
 				scale.y = scale.x;
 			} else { // sprite can be stretched vertically
-				scale.y = h1 / w2;
+				scale.y = screenHeight / spriteHeight;
 				scale.x = scale.y;
 			}
 		} else {
 			// Without aspect, each axis is stretched on its own to match the screen exactly.
-			scale.x = h2 / w1;
-			scale.y = h1 / w2;
+			scale.x = screenWidth / spriteWidth;
+			scale.y = screenHeight / spriteHeight;
 		}
 
 		// scale has to be applied to transform component

@@ -614,8 +614,8 @@ public class CoreGame : MonoBehaviour
                     state = InGameState.PLAYING;
                     break;
 
-                // Runs every tick while the state stays here. Something outside this shown code
-                // must move the state on to KICK_OFF.
+                // Runs every tick while the state stays here, until the kick-off taker
+                // (Player) moves the state on to KICK_OFF.
                 case InGameState.PREPARE_TO_KICK_OFF:
                     enablePlayer_BallAfterGoal();
                     SoundEffectManager.instance.stopGoalSound();
@@ -1170,14 +1170,14 @@ public class CoreGame : MonoBehaviour
         {
             if (player.GetComponent<Player>().type == type)
             {
-                float resultX, resultY;
+                float resultX, resultZ;
                 float minX = areaCorner.GetComponent<BoxCollider>().bounds.min.x;
                 float maxX = areaCorner.GetComponent<BoxCollider>().bounds.max.x;
-                float minY = areaCorner.GetComponent<BoxCollider>().bounds.min.z;
-                float maxY = areaCorner.GetComponent<BoxCollider>().bounds.max.z;
+                float minZ = areaCorner.GetComponent<BoxCollider>().bounds.min.z;
+                float maxZ = areaCorner.GetComponent<BoxCollider>().bounds.max.z;
                 resultX = UnityEngine.Random.Range(minX, maxX);
-                resultY = UnityEngine.Random.Range(minY, maxY);
-                player.transform.position = new Vector3(resultX, player.transform.position.y, resultY);
+                resultZ = UnityEngine.Random.Range(minZ, maxZ);
+                player.transform.position = new Vector3(resultX, player.transform.position.y, resultZ);
             }
         }
     }
@@ -1314,8 +1314,8 @@ public class CoreGame : MonoBehaviour
 
             string posicion = oppnentFromList.Attributes["type"].Value;
 
-            GameObject gk = null;
-            ChooseopponentSingle(_i, name, skin, posicion, ref gk);
+            GameObject go = null;
+            ChooseopponentSingle(_i, name, skin, posicion, ref go);
             if (_i != 0)
             {
                 playersVisit[_i-1].GetComponent<Player>().Speed = speed;

@@ -622,11 +622,11 @@ public class CoreTraining : MonoBehaviour
 	/// </summary>
 	public void SetTeamColorsToPlayer(GameObject _player,string _team,string number)
  	{	         	
-			TextAsset inredXMLdocument =(TextAsset)Resources.Load("Teams/"+_team, typeof(TextAsset));
+			TextAsset xmlAsset =(TextAsset)Resources.Load("Teams/"+_team, typeof(TextAsset));
 			
 			XmlDocument doc =new XmlDocument();
 	
-			doc.Load(new StringReader(inredXMLdocument.text));
+			doc.Load(new StringReader(xmlAsset.text));
 			
 			Color[] teamColors = new Color[8];
 			int i=0;		
@@ -648,11 +648,11 @@ public class CoreTraining : MonoBehaviour
 			Material[] arrayMaterials = _player.GetComponentInChildren<SkinnedMeshRenderer> ().materials;
 		
 			i=0;
-			foreach(Material shader in arrayMaterials){
+			foreach(Material material in arrayMaterials){
 				
-				shader.SetColor("_Color",teamColors[i]);
-				shader.SetColor("_UnlitColor",teamColors[i]);
-				shader.SetTexture("_DetailMaskTex",numberPlayer);
+				material.SetColor("_Color",teamColors[i]);
+				material.SetColor("_UnlitColor",teamColors[i]);
+				material.SetTexture("_DetailMaskTex",numberPlayer);
 				i++;
 			}
 	
@@ -661,14 +661,14 @@ public class CoreTraining : MonoBehaviour
 	
 	private void LoadTeams (string _localTeam, string _visitTeam)
 	{	
-		TextAsset inredXMLdocument;
+		TextAsset xmlAsset;
 
 			// If the "Local" or "Visit" preference is missing, the passed team name is ignored and
 			// a default team file is loaded.
 			if (PlayerPrefs.HasKey ("Local") == false) {
-				inredXMLdocument = (TextAsset)Resources.Load ("Teams/EEUU", typeof(TextAsset));
+				xmlAsset = (TextAsset)Resources.Load ("Teams/EEUU", typeof(TextAsset));
 			} else {
-				inredXMLdocument = (TextAsset)Resources.Load ("Teams/" + _localTeam, typeof(TextAsset));
+				xmlAsset = (TextAsset)Resources.Load ("Teams/" + _localTeam, typeof(TextAsset));
 			}					
 			
 			
@@ -676,7 +676,7 @@ public class CoreTraining : MonoBehaviour
 		
 		XmlDocument doc = new XmlDocument ();
 		
-		doc.Load (new StringReader (inredXMLdocument.text));
+		doc.Load (new StringReader (xmlAsset.text));
 	
 		XmlNodeList _players = doc.ChildNodes [1].SelectSingleNode ("players").ChildNodes;
 		int i = 0;
@@ -720,15 +720,15 @@ public class CoreTraining : MonoBehaviour
 		
 		
 			if (PlayerPrefs.HasKey ("Visit") == false) {
-				inredXMLdocument = (TextAsset)Resources.Load ("Teams/Germany", typeof(TextAsset));
+				xmlAsset = (TextAsset)Resources.Load ("Teams/Germany", typeof(TextAsset));
 			} else {
-				inredXMLdocument = (TextAsset)Resources.Load ("Teams/" + _visitTeam, typeof(TextAsset));
+				xmlAsset = (TextAsset)Resources.Load ("Teams/" + _visitTeam, typeof(TextAsset));
 			}			
 
 		
 		doc = new XmlDocument ();
 		
-		doc.Load (new StringReader (inredXMLdocument.text));
+		doc.Load (new StringReader (xmlAsset.text));
 		
 		_players = doc.ChildNodes [1].SelectSingleNode ("players").ChildNodes;
 		i = 0;
@@ -752,9 +752,9 @@ public class CoreTraining : MonoBehaviour
 			float speed = float.Parse (_player.Attributes ["speed"].Value);
 			string type = _player.Attributes ["type"].Value;
 			
-			GameObject gk = null;
+			GameObject player = null;
 				
-			ChooseopponentSingle (i, name, skin, type, ref gk);
+			ChooseopponentSingle (i, name, skin, type, ref player);
 			
 			if (i != 0)
 				playersVisit [i - 1].Speed = speed;
@@ -790,11 +790,11 @@ public class CoreTraining : MonoBehaviour
 			Material[] arrayMaterials = playersLocal[i-1].gameObject.GetComponentInChildren<SkinnedMeshRenderer> ().materials;
 			
 			int j=0;
-			foreach(Material shader in arrayMaterials){
+			foreach(Material material in arrayMaterials){
 				
-				shader.SetColor("_Color",colorsTeamLocal[j]);
-				shader.SetColor("_UnlitColor",colorsTeamLocal[j]);
-				shader.SetTexture("_DetailMaskTex",numberPlayer);
+				material.SetColor("_Color",colorsTeamLocal[j]);
+				material.SetColor("_UnlitColor",colorsTeamLocal[j]);
+				material.SetTexture("_DetailMaskTex",numberPlayer);
 				j++;
 			}
 			
@@ -824,11 +824,11 @@ public class CoreTraining : MonoBehaviour
 			Material[] arrayMaterials = playersVisit[i-1].gameObject.GetComponentInChildren<SkinnedMeshRenderer> ().materials;
 			
 			int j=0;
-			foreach(Material shader in arrayMaterials){
+			foreach(Material material in arrayMaterials){
 				
-				shader.SetColor("_Color",colorsTeamVisit[j]);
-				shader.SetColor("_UnlitColor",colorsTeamVisit[j]);
-				shader.SetTexture("_DetailMaskTex",numberPlayer);
+				material.SetColor("_Color",colorsTeamVisit[j]);
+				material.SetColor("_UnlitColor",colorsTeamVisit[j]);
+				material.SetTexture("_DetailMaskTex",numberPlayer);
 				j++;
 			}
 			
@@ -979,11 +979,11 @@ public class CoreTraining : MonoBehaviour
 
 	public void SetTeam()
 	{
-		TextAsset inredXMLdocument= (TextAsset)Resources.Load("Teams/Brazil", typeof(TextAsset));
+		TextAsset xmlAsset= (TextAsset)Resources.Load("Teams/Brazil", typeof(TextAsset));
 			
 		XmlDocument doc = new XmlDocument();
 	
-		doc.Load(new StringReader(inredXMLdocument.text));
+		doc.Load(new StringReader(xmlAsset.text));
 	
 		Color[] teamColors = new Color[8];
 		int i=0;		

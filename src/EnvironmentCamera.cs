@@ -24,7 +24,7 @@ public class EnvironmentCamera : MonoBehaviour {
 			float wantedRotationAngle = target.eulerAngles.y;
 			float wantedHeight = target.position.y + height;
 			
-			Vector3 initialPosition = transform.eulerAngles;
+			Vector3 currentAngles = transform.eulerAngles;
 			
 			// Damp the height
 			float currentHeight = transform.position.y;
@@ -33,7 +33,7 @@ public class EnvironmentCamera : MonoBehaviour {
 			currentHeight = Mathf.Lerp (currentHeight, wantedHeight,heightDamping	* Time.deltaTime);
 			
 			// Convert the angle into a rotation
-			Quaternion currentRotation = Quaternion.Euler (initialPosition.x, initialPosition.y, initialPosition.z);
+			Quaternion currentRotation = Quaternion.Euler (currentAngles.x, currentAngles.y, currentAngles.z);
 			
 			// Set the position of the camera on the x-z plane to:
 			// distance meters behind the target

@@ -1107,7 +1107,7 @@ public class Player : MonoBehaviour
                 }
                 else if (gameObject.tag == "OponentTeam")
                 {
-                    StartCoroutine(WaitAndPrint(3));
+                    StartCoroutine(WaitBeforeKickOff(3));
                 }
                 break;
             case Player_State.SAQUE_BANDA:
@@ -1563,7 +1563,7 @@ public class Player : MonoBehaviour
         }
     }
 
-    IEnumerator WaitAndPrint(int seconds)
+    IEnumerator WaitBeforeKickOff(int seconds)
     {
         yield return new WaitForSeconds(seconds);
         isWaitFor3SecondsComplete = true;

@@ -11,21 +11,21 @@ public class SettingsMenuListener : MonoBehaviour {
 	public GameObject soundButton;
 	GameObject musicTitle;
     public GameObject iapWidget;
-	int inc;
+	int languageIndex;
 	/// <summary>
 	/// Steps forward through GameConstants.lang, wrapping from the last entry back to index 0.
 	/// </summary>
 	public void langUp(){
 
-        if (inc < GameConstants.lang.Length - 1)
+        if (languageIndex < GameConstants.lang.Length - 1)
         {
-            inc++;
-            Localization.language = GameConstants.lang[inc];
+            languageIndex++;
+            Localization.language = GameConstants.lang[languageIndex];
         }
         else
         {
-            inc = 0;
-            Localization.language = GameConstants.lang[inc];
+            languageIndex = 0;
+            Localization.language = GameConstants.lang[languageIndex];
         }	       
     }
     /// <summary>
@@ -33,15 +33,15 @@ public class SettingsMenuListener : MonoBehaviour {
     /// </summary>
     public void langDown()
     {
-        if (inc > 0)
+        if (languageIndex > 0)
         {
-            inc--;
-            Localization.language = GameConstants.lang[inc];
+            languageIndex--;
+            Localization.language = GameConstants.lang[languageIndex];
         }
         else
         {
-            inc = GameConstants.lang.Length - 1;
-            Localization.language = GameConstants.lang[inc];
+            languageIndex = GameConstants.lang.Length - 1;
+            Localization.language = GameConstants.lang[languageIndex];
         }
     }
 
@@ -63,9 +63,9 @@ public class SettingsMenuListener : MonoBehaviour {
 
 		
 	void Start () {	
-		// inc must hold the saved language index before langUp or langDown run, or they would
-		// index from 0.
-		inc = GameConstants.loadMyLanguage ();
+		// languageIndex must hold the saved language index before langUp or langDown run, or they
+		// would index from 0.
+		languageIndex = GameConstants.loadMyLanguage ();
 		if (ControllerScript.isSoundOn ()) {
 			// Both the sprite and the button's normal sprite are set, otherwise the button would
 			// fall back to the old image on hover or release.
@@ -103,7 +103,7 @@ public class SettingsMenuListener : MonoBehaviour {
 	public void closeButtonClicked(){
 		// The language is only persisted on close; Localization.language is already changed live
 		// by the arrows.
-		GameConstants.saveMyLanguage (inc);
+		GameConstants.saveMyLanguage (languageIndex);
 		Destroy (this.transform.root.gameObject);
 	}	
 	

@@ -11,7 +11,7 @@ public class UserProfileData : MonoBehaviour {
 	public UILabel ageLabel;
 	public UILabel countryLabel;
 	public UILabel status;
-	private string name;
+	private string playerName;
 	private string age;
 	private string country;
 	public UISprite team1Logo;
@@ -114,17 +114,17 @@ public class UserProfileData : MonoBehaviour {
 		Debug.Log ("////////// "+indexOfTeam1+": "+ControllerScript.team1Name);
 		if (ControllerScript.team1Name != string.Empty)
 		{
-			name=nameLabel.text;
+			playerName=nameLabel.text;
 			age=ageLabel.text;
 			// Changing the team or the name ends any world cup, sudden death or league run in
 			// progress, because that progress belongs to the old profile.
-			if ((indexOfTeam1!=ControllerScript.team1)||(name!=GameConstants.getPlayerName()))
+			if ((indexOfTeam1!=ControllerScript.team1)||(playerName!=GameConstants.getPlayerName()))
 			{
 				GameConstants.wcQuitAndResetStaticVariables();
 				GameConstants.SuddenDeathQuitAndResetStaticVariables();
 				GameConstants.leaguaeQuitAndResetStaticVariables();
 			}
-			PlayerPrefs.SetString ("playerName", name);
+			PlayerPrefs.SetString ("playerName", playerName);
 			PlayerPrefs.SetString ("playerAge", age);
 			// country is set only by CountrySelect, so it stays null unless that handler ran
 			// first.

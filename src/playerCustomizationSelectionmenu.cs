@@ -10,7 +10,7 @@ public class playerCustomizationSelectionmenu : MonoBehaviour {
 	public static customPlayerMenuState customMenuState;
 
 	public UILabel clubName;
-	private string name;
+	private string upperClubName;
 
 	public Material playerShirt;
 	public Material playerShort;
@@ -308,8 +308,8 @@ public class playerCustomizationSelectionmenu : MonoBehaviour {
 	public void backButtonClicked()
 	{
 		ControllerScript.playedFirstTime();
-		name = clubName.text.ToUpper();
-		PlayerPrefs.SetString("clubName", name);
+		upperClubName = clubName.text.ToUpper();
+		PlayerPrefs.SetString("clubName", upperClubName);
 		if(GameObject.FindGameObjectWithTag("Header") != null)
 		{
 			GameObject.FindGameObjectWithTag("Header").GetComponent<HeaderMenuListener>().updateCoins();
